@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ContinueSettings : ScriptableObject
+{
+    public int additionalZombies;
+}

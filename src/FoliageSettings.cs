@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FoliageSettings : ScriptableObject
+{
+    public Transform[] foliagePrefabs;
+}

@@ -1,0 +1,150 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class HangingSolidDecoration : Decoration {
+  public Sprite[] items;
+
+  public HangingSolidDecoration() {}
+
+  public override void CreateData(LevelManager manager) {
+    if (!shouldCreate) {
+      return;
+    }
+
+    if (items.Length == 0) {
+      return;
+    }
+
+    // Choose a sprite to base this off of.
+    Grid grid = manager.grid;
+    LevelBaseSettings settings = manager.spawnManager.settings;
+
+    float minWI = float.MaxValue;
+    float minHI = float.MaxValue;
+    float maxWI = 0f;
+    for (int i = 0; i < items.Length; i++) {
+      float rW = items[i].rect.width / items[i].pixelsPerUnit;
+      float rH = items[i].rect.height / items[i].pixelsPerUnit;
+      minWI = Mathf.Min(rW, minWI);
+      minHI = Mathf.Min(rH, minHI);
+      maxWI = Mathf.Max(rW, maxWI);
+    }
+
+    int neededWidth = Mathf.FloorToInt(minWI);
+    int neededHeight = Mathf.FloorToInt(minHI);
+
+    Bounds bounds = new Bounds(
+      Vector3.zero,
+      new Vector3(settings.physicalWidth, settings.physicalHeight, 1f)
+    );
+    List<GridArea> staticAreas = new List<GridArea>(30);
+
+    // Go over each space at each height, making sure they have enough space.
+    for (int h = neededHeight; h < grid.height - 1; h++) {
+      int cWidth = -1;
+      for (int w = 0; w < grid.width; w++) {
+        bool shouldCount = true;
+
+        // Must be in the play area.
+        shouldCount &= bounds.Contains(GridUtils.PositionAtPoint(grid.width, grid.height, new GridPoint(w, h), grid.scale));
+
+        // Must be air.
+        shouldCount &= grid[new GridPoint(w, h)] != GridSpaceOrientation.None;
+
+        // Must be air above it.
+        shouldCount &= grid[new GridPoint(w, h+1)] == GridSpaceOrientation.None;
+
+        // Must be air neededHeight below it.
+        for (int o = 1; o <= neededHeight; o++) {
+          shouldCount &= grid[new GridPoint(w, h-o)] != GridSpaceOrientation.None;
+          if (!shouldCount) {
+            break;
+          }
+        }
+
+        if (shouldCount) {
+          cWidth++;
+        } else if (cWidth >= neededWidth) {
+          staticAreas.Add(new GridArea(new GridPoint(w-cWidth-1, h), cWidth, neededHeight));
+          cWidth = -1;
+        } else {
+          cWidth = -1;
+        }
+      }
+      if (cWidth >= neededWidth) {
+        staticAreas.Add(new GridArea(new GridPoint(grid.width - cWidth - 1, h), cWidth, neededHeight));
+      }
+    }
+
+    int maxWidth = Mathf.FloorToInt(maxWI)*2;
+    SplitAreas(staticAreas, maxWidth);
+
+    Transform hangingsParent = new GameObject("hangingsSolid").transform;
+    Material spritesMaterial = new Material(Shader.Find("Sprites/Default"));
+    spritesMaterial.renderQueue = 5000;
+
+    GRList<int> inds = new GRList<int>(items.Length);
+    foreach (GridArea area in staticAreas) {
+      for (int i = 0; i < items.Length; i++) {
+        if (Mathf.Floor(items[i].rect.width / items[i].pixelsPerUnit) > area.width) {
+          continue;
+        }
+
+        inds.Add(i);
+      }
+
+      if (inds.Count == 0) {
+        continue;
+      }
+
+      Sprite item = items[inds[Random.Range(0, inds.Count)]];
+
+      float width = item.rect.width / item.pixelsPerUnit;
+
+      Vector3 posA = GridUtils.PositionAtPoint(grid.width, grid.height, area.start, grid.scale) + new Vector3(0.5f*width-0.5f, 0.5f, -5.6f);
+      Vector3 posB = GridUtils.PositionAtPoint(grid.width, grid.height, new GridPoint(area.start.x + area.width, area.start.y), grid.scale) + new Vector3(-0.5f*width+0.5f, 0.5f, -5.6f);
+
+      GameObject newGo = new GameObject("hanging_decoration");
+      SpriteRenderer r = newGo.AddComponent<SpriteRenderer>();
+      r.sprite = item;
+      r.sharedMaterial = spritesMaterial;
+
+      newGo.transform.position = Vector3.Lerp(posA, posB, Random.Range(0f, 1f));
+      newGo.transform.parent = hangingsParent;
+      inds.Clear();
+    }
+  }
+
+  public override void Clear() {
+  }
+
+  protected void SplitAreas(List<GridArea> areas, int maxWidth) {
+    int count = areas.Count;
+    int i = 0;
+    while (i < count) {
+      GridArea area = areas[i];
+      int numSplits = area.width / maxWidth;
+      if (numSplits == 0) {
+        i++;
+        continue;
+      }
+      areas.RemoveAt(i);
+      int extra = (area.width - numSplits * maxWidth) / numSplits;
+      int width = maxWidth + extra;
+      for (int split = 0; split < numSplits; split++) {
+        GridArea newArea = new GridArea(
+          new GridPoint(area.start.x + width * split, area.start.y),
+          width,
+          area.height
+        );
+        areas.Add(newArea);
+      }
+
+      GridArea lastArea = areas[areas.Count - 1];
+      lastArea.width += (area.width - numSplits * width);
+      areas[areas.Count - 1] = lastArea;
+
+      count--;
+    }
+  }
+}

@@ -1,0 +1,33 @@
+using UnityEngine.UI;
+
+/// <summary>
+/// Sound toggle stored in PlayerPrefs; sound is on when the key is missing.
+/// </summary>
+public class UISoundButton : UnityEngine.MonoBehaviour
+{
+	public const string soundKey = "sound";
+	public Text buttonText;
+	
+	private void Start()
+	{
+		var soundon  = UnityEngine.PlayerPrefs.GetInt(soundKey, 1) == 1;
+	
+		SetSound(soundon);
+	}
+	
+	public void Click()
+	{
+		var soundon = UnityEngine.PlayerPrefs.GetInt(soundKey, 1) == 1;
+		soundon = !soundon;
+		
+		UnityEngine.PlayerPrefs.SetInt(soundKey, (soundon?1:0));
+		SetSound(soundon);
+	}
+	
+	protected void SetSound(bool s)
+	{
+		buttonText.text = Language.Get("SOUND") + " : " +  (s? Language.Get("ON"):Language.Get("OFF"));
+		// Muting sets global listener volume to 0 instead of stopping sources.
+		UnityEngine.AudioListener.volume = (float)(s?1:0);
+	}
+}
