@@ -248,12 +248,13 @@ public class CharacterMove {
     {
         Vector3 outPos = startPosition;
 		float target = time;
+		float animWeight;
 		if (target < _introsLength) {
 			for (int i = 0; i < _moveset.intros.Length; i++) {
 				if (_moveset.intros[i].length > target) {
 					// The last introsBlendDuration seconds of the intros fade into the loop, or
 					// into the first exit when there is no loop.
-					float animWeight = Mathf.Clamp((_introsLength - time) / _moveset.introsBlendDuration, 0f, 1f);
+					animWeight = Mathf.Clamp((_introsLength - time) / _moveset.introsBlendDuration, 0f, 1f);
 					if (_loopLength > 0) {
 						_moveset.loop.SetFrameWeight(anim, time - _introsLength, (1f - animWeight) * weight);
 					} else if (_moveset.exits.Length > 0) _moveset.exits[0].SetFirstFrameWeight(anim, (1f - animWeight) * weight);
@@ -293,7 +294,7 @@ public class CharacterMove {
 			if (_moveset.loop.CheckEvent(Mathf.Max(scaledTarget - (deltaTime * _loopScale), 0), scaledTarget)) eventCallback();
 			return outPos;
 		}
-		float animWeight = 1.0f;
+		animWeight = 1.0f;
 		if (_loopLength > 0) {
 			animWeight = Mathf.Clamp((target - _loopLength) / _moveset.exitsBlendDuration, 0f, 1f);
 			_moveset.loop.SetFrameWeight(anim, target, (1f - animWeight) * weight);

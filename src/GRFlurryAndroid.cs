@@ -51,5 +51,6 @@ public class GRFlurryAndroid : MonoBehaviour {
 		} else if( gender == "female") {
 			flurryGender = Prime31.FlurryGender.Female;
 		}
+		Prime31.FlurryAnalytics.setGender( flurryGender );
 	}
 }

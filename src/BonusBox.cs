@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The bonus box placed in levels.
+/// </summary>
+public class BonusBox : MonoBehaviour {
+}

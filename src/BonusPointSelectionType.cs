@@ -1,0 +1,10 @@
+/// <summary>
+/// Which zombie goals BonusPoints credits.
+/// </summary>
+public enum BonusPointSelectionType
+{
+    ALL,
+    MOSTNEEDED,
+    LEASTNEEDED,
+    RANDOM
+}

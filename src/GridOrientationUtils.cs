@@ -1,0 +1,18 @@
+/// <summary>
+/// Tells the kinds of cell shape apart.
+/// </summary>
+public static class GridOrientationUtils {
+	/// <summary>
+	/// True for every sloped cell, whichever corner is cut away.
+	/// </summary>
+	public static bool CheckAngled( GridSpaceOrientation o ) {
+		return o >= GridSpaceOrientation.Upper_Left_Angled;
+	}
+
+	/// <summary>
+	/// True only for a full square block.
+	/// </summary>
+	public static bool CheckFilled( GridSpaceOrientation o ) {
+		return o == GridSpaceOrientation.Filled;
+	}
+}

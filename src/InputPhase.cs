@@ -1,0 +1,10 @@
+/// <summary>
+/// What a pointer did this frame.
+/// </summary>
+public enum InputPhase
+{
+    NONE,
+    BEGAN,
+    HELD,
+    ENDED
+}

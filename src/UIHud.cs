@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The in-level interface.
+/// </summary>
+public class UIHud : MonoBehaviour
+{
+	public UIPointManager points;
+}

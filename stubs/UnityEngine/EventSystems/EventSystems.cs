@@ -1,0 +1,43 @@
+// Stand-in for UnityEngine.EventSystems: the pointer handler interfaces, the event data they receive
+// and UIBehaviour. There is no event system here: nothing raycasts the UI or sends pointer events by
+// itself; whoever drives the UI (a test, the host) calls the handlers with a PointerEventData.
+namespace UnityEngine.EventSystems
+{
+	public interface IEventSystemHandler
+	{
+	}
+
+	public interface IPointerClickHandler : IEventSystemHandler
+	{
+		void OnPointerClick(PointerEventData eventData);
+	}
+
+	public interface IPointerDownHandler : IEventSystemHandler
+	{
+		void OnPointerDown(PointerEventData eventData);
+	}
+
+	public interface IPointerEnterHandler : IEventSystemHandler
+	{
+		void OnPointerEnter(PointerEventData eventData);
+	}
+
+	public interface IPointerExitHandler : IEventSystemHandler
+	{
+		void OnPointerExit(PointerEventData eventData);
+	}
+
+	public class BaseEventData
+	{
+	}
+
+	public class PointerEventData : BaseEventData
+	{
+		// The object that received the press now held, null when none is held.
+		public GameObject pointerPress { get; set; }
+	}
+
+	public abstract class UIBehaviour : MonoBehaviour
+	{
+	}
+}
