@@ -50,7 +50,8 @@ public abstract class GameTest : IDisposable
 			}
 			if (t.TypeInitializer != null)
 			{
-				t.TypeInitializer.Invoke(null, null);
+				// Invoke through reflection does not run an initializer twice; a direct call does.
+				unsafe { ((delegate*<void>)t.TypeInitializer.MethodHandle.GetFunctionPointer())(); }
 			}
 		}
 	}

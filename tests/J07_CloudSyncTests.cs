@@ -5,7 +5,7 @@ using System.Text.Json.Nodes;
 using UnityEngine.UI;
 using Xunit;
 
-public class J07_CloudSyncTests : GameTest
+public class J07_CloudSyncTests : SocialTest
 {
 	UISyncDisplay _display;
 	UISZ3ProgressData _remote;

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using Amazon.Lambda;
 using Xunit;
 
-public class J10_AnalyticsTests : GameTest
+public class J10_AnalyticsTests : SocialTest
 {
 	static string Log(Action run)
 	{

@@ -47,7 +47,17 @@ static class Social
 	}
 }
 
-public class J11_SocialTests : GameTest
+/// <summary>Leaves no graph behind for the tests that follow.</summary>
+public abstract class SocialTest : GameTest, IDisposable
+{
+	public new void Dispose()
+	{
+		Environment.SetEnvironmentVariable("FACEBOOK_GRAPH", null);
+		base.Dispose();
+	}
+}
+
+public class J11_SocialTests : SocialTest
 {
 	[Fact]
 	public void J11_LoginFillsUserFriendsAndRequestsAndAGiftGivesOneLifeADay()

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class J12_FriendLeaderboardTests : GameTest
+public class J12_FriendLeaderboardTests : SocialTest
 {
 	public J12_FriendLeaderboardTests()
 	{

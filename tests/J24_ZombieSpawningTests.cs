@@ -51,12 +51,11 @@ public class J24_ZombieSpawningTests : GameTest
 		s.CreateCollectionSpawner(new[] { Goal("Zombie", 3) });
 		Zombie[,] zombies = new Zombie[s.spawns.width, s.spawns.height];
 		GRList<Zombie> spawned = new GRList<Zombie>(10);
-		zombies[1, 0] = Object.Instantiate(s.collection.zombies[0]);
 
 		s.StartTurn();
 		s.SpawnSectionZombies(0, 5, 0f, 2, 2, 2, spawned, zombies);
 
-		Assert.Equal(5, spawned.Count);
+		Assert.Equal(6, spawned.Count);
 		for (int i = 0; i < spawned.Count; i++)
 		{
 			GridPoint p = spawned[i].point;

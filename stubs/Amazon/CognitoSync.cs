@@ -2,8 +2,9 @@
 // ("cognito_<name>_local.json" in the data folder) and synchronized with a remote copy, which here is
 // also a file there ("cognito_<name>.json": {"syncCount": n, "records": {key: {"value", "syncCount"}}}).
 // A sync pulls remote records written since the last sync, raises OnSyncConflict for keys changed on
-// both sides to different values, then pushes local changes; it answers on a later frame. It does
-// not reach the sync service, merge datasets of several identities or send push notifications.
+// both sides to different values (a record resolved against a remote one wins over it), then pushes
+// local changes; it answers on a later frame. It does not reach the sync service, merge datasets of
+// several identities or send push notifications.
 using System;
 using System.Collections.Generic;
 using Amazon.CognitoIdentity;
@@ -150,7 +151,11 @@ namespace Amazon.CognitoSync.SyncManager
 					if (r.SyncCount <= _lastSyncCount)
 						continue;
 					Record local;
-					if (_records.TryGetValue(kv.Key, out local) && local.IsModified && local.Value != r.Value)
+					_records.TryGetValue(kv.Key, out local);
+					// A local change made after seeing this remote record (a resolved conflict) wins.
+					if (local != null && local.IsModified && local.SyncCount >= r.SyncCount)
+						continue;
+					if (local != null && local.IsModified && local.Value != r.Value)
 						conflicts.Add(new SyncConflict(r, local));
 					else
 						updated.Add(_records[kv.Key] = r);

@@ -2,7 +2,7 @@
 // No store is reached and nothing is paid. The store knows only the products and owned purchases that a test's own
 // call put in, and a purchase fails as unpaid unless a test's own call allowed payment. Every call ends in one of the
 // manager's events on a later frame, as from the device (init has no event). Purchases are not signed (signature is
-// empty). The store lasts until the engine's objects are cleared (EngineHost.Reset).
+// empty). The store and its listeners last until the engine's objects are cleared (EngineHost.Reset).
 // Test-only setters: GoogleIAB.testAddProduct, GoogleIAB.testAddOwnedPurchase, GoogleIAB.testAllowPayment.
 using System;
 using System.Collections.Generic;
@@ -79,19 +79,23 @@ public static class GoogleIAB
 
 public static class GoogleIABManager
 {
-	public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
-	public static event Action<string> queryInventoryFailedEvent;
-	public static event Action<GooglePurchase> purchaseSucceededEvent;
-	public static event Action<string, int> purchaseFailedEvent;
-	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
-	public static event Action<string> consumePurchaseFailedEvent;
+	public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent { add { Store.Get().queryInventorySucceeded += value; } remove { Store.Get().queryInventorySucceeded -= value; } }
+	public static event Action<string> queryInventoryFailedEvent { add { Store.Get().queryInventoryFailed += value; } remove { Store.Get().queryInventoryFailed -= value; } }
+	public static event Action<GooglePurchase> purchaseSucceededEvent { add { Store.Get().purchaseSucceeded += value; } remove { Store.Get().purchaseSucceeded -= value; } }
+	public static event Action<string, int> purchaseFailedEvent { add { Store.Get().purchaseFailed += value; } remove { Store.Get().purchaseFailed -= value; } }
+	public static event Action<GooglePurchase> consumePurchaseSucceededEvent { add { Store.Get().consumeSucceeded += value; } remove { Store.Get().consumeSucceeded -= value; } }
+	public static event Action<string> consumePurchaseFailedEvent { add { Store.Get().consumeFailed += value; } remove { Store.Get().consumeFailed -= value; } }
 
-	/// <summary>The store and the device's pending answers, on a hidden object of the frame loop.</summary>
+	/// <summary>The store, the listeners and the device's pending answers, on a hidden object of the frame loop.</summary>
 	internal class Store : MonoBehaviour
 	{
 		static Store _store;
 
 		internal bool initialized, paymentAllowed;
+		internal Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceeded;
+		internal Action<string> queryInventoryFailed, consumeFailed;
+		internal Action<GooglePurchase> purchaseSucceeded, consumeSucceeded;
+		internal Action<string, int> purchaseFailed;
 		internal readonly List<GoogleSkuInfo> products = new List<GoogleSkuInfo>();
 		internal readonly List<GooglePurchase> owned = new List<GooglePurchase>();
 		List<Action> _queued = new List<Action>(), _due = new List<Action>();
@@ -124,31 +128,31 @@ public static class GoogleIABManager
 		{
 			if (!initialized)
 			{
-				queryInventoryFailedEvent?.Invoke("billing not initialized");
+				queryInventoryFailed?.Invoke("billing not initialized");
 				return;
 			}
-			queryInventorySucceededEvent?.Invoke(new List<GooglePurchase>(owned), products.FindAll(p => Array.IndexOf(skus, p.productId) >= 0));
+			queryInventorySucceeded?.Invoke(new List<GooglePurchase>(owned), products.FindAll(p => Array.IndexOf(skus, p.productId) >= 0));
 		}
 
 		internal void Purchase(string sku)
 		{
 			if (!initialized || !products.Exists(p => p.productId == sku))
 			{
-				purchaseFailedEvent?.Invoke("item unavailable", 4);
+				purchaseFailed?.Invoke("item unavailable", 4);
 			}
 			else if (owned.Exists(p => p.productId == sku))
 			{
-				purchaseFailedEvent?.Invoke("item already owned", 7);
+				purchaseFailed?.Invoke("item already owned", 7);
 			}
 			else if (!paymentAllowed)
 			{
-				purchaseFailedEvent?.Invoke("payment declined", 6);
+				purchaseFailed?.Invoke("payment declined", 6);
 			}
 			else
 			{
 				GooglePurchase purchase = NewPurchase(sku);
 				owned.Add(purchase);
-				purchaseSucceededEvent?.Invoke(purchase);
+				purchaseSucceeded?.Invoke(purchase);
 			}
 		}
 
@@ -157,11 +161,11 @@ public static class GoogleIABManager
 			GooglePurchase purchase = owned.Find(p => p.productId == sku);
 			if (purchase == null)
 			{
-				consumePurchaseFailedEvent?.Invoke("item not owned");
+				consumeFailed?.Invoke("item not owned");
 				return;
 			}
 			owned.Remove(purchase);
-			consumePurchaseSucceededEvent?.Invoke(purchase);
+			consumeSucceeded?.Invoke(purchase);
 		}
 
 		void Update()

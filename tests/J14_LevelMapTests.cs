@@ -1,0 +1,127 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>UI building for the G6 tests: objects start inactive so fields are set before Awake.</summary>
+static class Ui
+{
+	public static T Make<T>(Component parent = null) where T : Component
+	{
+		GameObject go = new GameObject(typeof(T).Name);
+		go.AddComponent<RectTransform>();
+		if (parent == null)
+			go.SetActive(false);
+		else
+			go.transform.SetParent(parent.transform, false);
+		return go.GetComponent<T>() ?? go.AddComponent<T>();
+	}
+
+	public static GameObject Go(Component parent) { return Make<RectTransform>(parent).gameObject; }
+
+	public static T Live<T>(T c) where T : Component
+	{
+		c.gameObject.SetActive(true);
+		return c;
+	}
+
+	public static TweenVisible Panel() { return Live(Make<TweenVisible>()); }
+
+	public static void Step(int n = 15)
+	{
+		for (int i = 0; i < n; i++)
+			EngineHost.Step(1f / 30f);
+	}
+
+	/// <summary>Changes the saved progress, for the next run (Restart) to find.</summary>
+	public static void Save(Action<ObfuscatedFile> change)
+	{
+		ObfuscatedFile f = new ObfuscatedFile(_TEMP_Progress.fileName);
+		change(f);
+		f.Save();
+	}
+
+	/// <summary>What the action logs (the plug-in stand-ins log their calls).</summary>
+	public static string Log(Action action)
+	{
+		TextWriter old = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); } finally { Console.SetOut(old); }
+		return log.ToString();
+	}
+}
+
+public class J14_LevelMapTests : GameTest
+{
+	internal static UILevelInfo LevelInfo()
+	{
+		UILevelInfo info = Ui.Make<UILevelInfo>();
+		info.gameObject.AddComponent<Image>();
+		info.levelNameDisplay = Ui.Make<Text>(info);
+		info.goalImages = new Image[0];
+		info.backgroundDim = Ui.Panel();
+		info.scoreList = Ui.Make<UIScoreList>(info);
+		info.scoreList.noFriendsMessage = Ui.Go(info);
+		info.inviteButton = Ui.Go(info);
+		info.loginButton = Ui.Go(info);
+		info.weaponImage = Ui.Make<Image>(info);
+		return Ui.Live(info);
+	}
+
+	static UILevelButton LevelButton()
+	{
+		UILevelButton b = Ui.Make<UILevelButton>();
+		b.gameObject.AddComponent<Image>();
+		b.gameObject.AddComponent<Button>();
+		b.text = Ui.Make<Text>(b);
+		b.star0 = Ui.Go(b);
+		b.star1 = Ui.Go(b);
+		b.star2 = Ui.Go(b);
+		b.spiralPrefab = Ui.Make<RectTransform>();
+		return b;
+	}
+
+	[Fact]
+	public void J14_LayoutOpensLevelsByProgressAndPlayLoadsTheGame()
+	{
+		Ui.Save(f => { f.SetInt(SZ3ProgressData.currentLevelKey, 2); f.SetInt(_TEMP_Progress.lastSeenCurrentLevelKey, 2); });
+		Restart();
+		LevelInfo[] levels = _TEMP_Progress.levelsDirectory.levels;
+		levels[0].score = 1f;
+
+		Menu menu = Ui.Make<Menu>();
+		menu.levelInfo = LevelInfo();
+		UIGateButton gate = Ui.Make<UIGateButton>();
+		gate.lockIcon = Ui.Go(gate);
+		UILevelLayout layout = Ui.Make<UILevelLayout>();
+		layout.manager = Ui.Live(menu);
+		layout.levelButton = LevelButton();
+		layout.gateButton = gate;
+		LevelPathSegmentPointType L = LevelPathSegmentPointType.LEVEL, G = LevelPathSegmentPointType.GATE;
+		layout.segments = new[] { new LevelPathSegment { start = 1, points = Array.ConvertAll(new[] { L, L, L, G, L }, t => new LevelPathSegmentPoint(Vector2.zero, t)) } };
+		Ui.Live(layout);
+		Ui.Step(1);
+
+		UILevelButton[] buttons = layout.GetComponentsInChildren<UILevelButton>();
+		Array.Sort(buttons, (a, b) => string.CompareOrdinal(a.text.text, b.text.text));
+		Assert.Equal(new[] { "1", "2", "3", "4" }, Array.ConvertAll(buttons, b => b.text.text));
+		Assert.Equal(new[] { true, true, true, false }, Array.ConvertAll(buttons, b => b.GetComponent<Button>().interactable));
+		Assert.True(buttons[0].star2.activeSelf);
+		Assert.False(buttons[1].star0.activeSelf);
+		// The gate before level 4 stays locked while level 3 is the current one.
+		Assert.True(layout.GetComponentsInChildren<UIGateButton>()[0].lockIcon.activeSelf);
+
+		buttons[3].OnPointerClick(null);
+		Assert.False(menu.levelInfo.visible);
+		buttons[1].OnPointerClick(null);
+		Assert.True(menu.levelInfo.visible);
+		Assert.EndsWith(" 2", menu.levelInfo.levelNameDisplay.text);
+
+		Ui.Step();
+		menu.levelInfo.Play();
+		Assert.Equal("game", Application.loadedLevelName);
+		Assert.Equal(levels[1].levelId, LevelConfig.levelId);
+	}
+}
