@@ -6,7 +6,7 @@ public static class GridOrientationUtils {
 	/// True for every sloped cell, whichever corner is cut away.
 	/// </summary>
 	public static bool CheckAngled( GridSpaceOrientation o ) {
-		return o >= GridSpaceOrientation.Upper_Left_Angled;
+		return o != GridSpaceOrientation.None && o != GridSpaceOrientation.Filled;
 	}
 
 	/// <summary>

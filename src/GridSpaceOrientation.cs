@@ -1,6 +1,6 @@
 /// <summary>
-/// Shape of one grid cell. Stored in grids and level data, and BlockCollection keeps one slot per
-/// name in this order, so values are only ever added at the end.
+/// Shape of one grid cell: empty, a full block, or a block with one corner cut away. Stored in
+/// grids and level data, and BlockCollection keeps one slot per name in this order.
 /// </summary>
 public enum GridSpaceOrientation {
 	None,

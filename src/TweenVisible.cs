@@ -15,6 +15,7 @@ public class TweenVisible : TweenVisibleBase
 	protected GoKitLiteRectSettings _shownSettings;
 	protected GoKitLite.TweenReference _tween;
 	protected Action _callback;
+	protected bool _tweening;
 
 	public override bool visible
 	{
@@ -23,6 +24,7 @@ public class TweenVisible : TweenVisibleBase
 		{
 			// Snapping drops a running tween together with its callback.
 			_tween.stop(false);
+			_tweening = false;
 			_callback = null;
 			_visible = value;
 			(value ? _shownSettings : hiddenSettings).SnapTransform(_rectTransform);
@@ -42,26 +44,39 @@ public class TweenVisible : TweenVisibleBase
 
 	public override void Show(Action callback = null, float additionalDelay = 0f)
 	{
-		_visible = true;
-		TweenTo(_shownSettings, showSettings, callback, additionalDelay);
+		TweenTo(true, callback, additionalDelay);
 	}
 
 	public override void Hide(Action callback = null, float additionalDelay = 0f)
 	{
-		_visible = false;
-		TweenTo(hiddenSettings, hideSettings, callback, additionalDelay);
+		TweenTo(false, callback, additionalDelay);
 	}
 
-	protected void TweenTo(GoKitLiteRectSettings target, SerializedGoKitSettings settings, Action callback, float additionalDelay)
+	/// <summary>
+	/// A call the way the running tween already goes keeps it, and a callback it brings takes the
+	/// place of the pending one; a call the other way replaces the tween, and the replaced callback
+	/// never runs.
+	/// </summary>
+	protected void TweenTo(bool show, Action callback, float additionalDelay)
 	{
-		// A new tween replaces the running one; the replaced callback never runs.
+		if (_tweening && _visible == show)
+		{
+			if (callback != null)
+			{
+				_callback = callback;
+			}
+			return;
+		}
+		_visible = show;
 		_tween.stop(false);
 		_callback = callback;
-		_tween = settings.RectTweenTo(_rectTransform, target, OnTweenFinished, additionalDelay);
+		_tweening = true;
+		_tween = (show ? showSettings : hideSettings).RectTweenTo(_rectTransform, show ? _shownSettings : hiddenSettings, OnTweenFinished, additionalDelay);
 	}
 
 	protected virtual void OnTweenFinished()
 	{
+		_tweening = false;
 		var callback = _callback;
 		_callback = null;
 		if (callback != null)

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The player's progress, energy and the levels directory, ready on first use and kept in one
+/// The player's progress, energy and the levels directory, loaded on first use and kept in one
 /// save file.
 /// </summary>
 public static class _TEMP_Progress
@@ -14,28 +14,24 @@ public static class _TEMP_Progress
 	public const int energyRefillCost = 20;
 	public const string lastSeenCurrentLevelKey = "lastSeenCurrentLevel";
 
-	public static LevelsDirectory levelsDirectory { get; private set; }
-	public static SZ3LocalProgressData progress { get; private set; }
-	public static EnergySystem energy { get; private set; }
+	private static LevelsDirectory _levelsDirectory;
+	private static SZ3LocalProgressData _progress;
+	private static EnergySystem _energy;
+	private static bool _firstLaunch;
+	private static ObfuscatedFile _file;
+
+	public static LevelsDirectory levelsDirectory { get { Load(); return _levelsDirectory; } }
+	public static SZ3LocalProgressData progress { get { Load(); return _progress; } }
+	public static EnergySystem energy { get { Load(); return _energy; } }
 
 	/// <summary>
 	/// True until a run has saved any progress.
 	/// </summary>
-	public static bool firstLaunch { get; private set; }
-	public static int lastSeenCurrentLevel { get; private set; }
+	public static bool firstLaunch { get { Load(); return _firstLaunch; } }
 
-	private static ObfuscatedFile _file;
-
-	static _TEMP_Progress()
+	public static int lastSeenCurrentLevel
 	{
-		levelsDirectory = LevelsDirectory.LoadDirectory();
-
-		firstLaunch = !File.Exists(Path.Combine(Application.persistentDataPath, fileName));
-		_file = new ObfuscatedFile(fileName);
-		progress = new SZ3LocalProgressData(_file);
-		energy = new EnergySystem(_file, energyName, maxEnergy, energyRechargeSeconds, progress.gold, energyRefillCost, "Lives");
-
-		lastSeenCurrentLevel = _file.GetInt(lastSeenCurrentLevelKey, -1);
+		get { Load(); return _file.GetInt(lastSeenCurrentLevelKey, -1); }
 	}
 
 	/// <summary>
@@ -43,7 +39,21 @@ public static class _TEMP_Progress
 	/// </summary>
 	public static void OnSeenCurrentLevel()
 	{
-		lastSeenCurrentLevel = progress.currentLevel;
-		_file.SetInt(lastSeenCurrentLevelKey, lastSeenCurrentLevel);
+		Load();
+		_file.SetInt(lastSeenCurrentLevelKey, _progress.currentLevel);
+	}
+
+	private static void Load()
+	{
+		// The directory is set first, so the progress can read it while it loads.
+		if (_levelsDirectory != null)
+			return;
+
+		_levelsDirectory = LevelsDirectory.LoadDirectory();
+
+		_firstLaunch = !File.Exists(Path.Combine(Application.persistentDataPath, fileName));
+		_file = new ObfuscatedFile(fileName);
+		_progress = new SZ3LocalProgressData(_file);
+		_energy = new EnergySystem(_file, energyName, maxEnergy, energyRechargeSeconds, _progress.gold, energyRefillCost, "Lives");
 	}
 }

@@ -35,12 +35,9 @@ public abstract class GameTest : IDisposable
 	protected static void Restart()
 	{
 		EngineHost.Reset();
-		foreach (Type t in typeof(EnergySystem).Assembly.GetTypes())
+		Type[] types = Array.FindAll(typeof(EnergySystem).Assembly.GetTypes(), t => !t.ContainsGenericParameters);
+		foreach (Type t in types)
 		{
-			if (t.ContainsGenericParameters)
-			{
-				continue;
-			}
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
 				if (!f.IsLiteral && !f.IsInitOnly)
@@ -48,6 +45,10 @@ public abstract class GameTest : IDisposable
 					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 				}
 			}
+		}
+		// Initializers run once every static is cleared, so none reads another's old state.
+		foreach (Type t in types)
+		{
 			if (t.TypeInitializer != null)
 			{
 				// Invoke through reflection does not run an initializer twice; a direct call does.

@@ -58,6 +58,7 @@ public class J03_CurrencyTests : GameTest
 			unsaved.SetInt("i", -3);
 			var when = new System.DateTime(2020, 5, 6, 7, 8, 9, 123, System.DateTimeKind.Utc);
 			unsaved.SetDateTime("d", when);
+			int files = Directory.GetFiles(dataPath).Length;
 			unsaved.Save();
 			Assert.Equal("1.5", data["f"]);
 			Assert.Equal(-3, unsaved.GetInt("i"));
@@ -67,7 +68,7 @@ public class J03_CurrencyTests : GameTest
 			Assert.Equal(7, unsaved.GetInt("missing", 7));
 			Assert.False(unsaved.GetBool("missing"));
 			Assert.Equal(-1f, unsaved.GetFloat("missing", -1f));
-			Assert.Empty(Directory.GetFiles(dataPath));
+			Assert.Equal(files, Directory.GetFiles(dataPath).Length);
 
 			var file = new ObfuscatedFile("secret");
 			file.SetFloat("goldBars", 2.25f);

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine.UI;
 using Xunit;
 
 public class J04_EnergyTests : GameTest
@@ -50,5 +51,65 @@ public class J04_EnergyTests : GameTest
 		Restart();
 		Assert.True(_TEMP_Progress.progress.usedRefill);
 		Assert.Equal(0, _TEMP_Progress.progress.gold.amount);
+	}
+
+	static UIEnergyPopup Popup()
+	{
+		UIEnergyPopup p = Ui.Make<UIEnergyPopup>();
+		UIEnergyDisplay d = p.energyDisplay = Ui.Make<UIEnergyDisplay>(p);
+		d.energyDisplay = Ui.Make<Text>(p);
+		d.rechargeTime = Ui.Make<UIDateTime>(p);
+		d.rechargeTime.time = Ui.Make<Text>(p);
+		d.rechargeTime.precision = UIDateTimePrecision.MINUTES;
+		p.cost = Ui.Make<Text>(p);
+		p.purchaseButton = Ui.Go(p);
+		p.requestButton = Ui.Go(p);
+		p.backgroundDim = Ui.Panel();
+		p.notifyFull = Ui.Make<Toggle>(p);
+		return Ui.Live(p);
+	}
+
+	[Fact]
+	public void PopupRefillsFreeFirstThenForGoldOrOpensTheShopAndDisplayCountsDown()
+	{
+		SZ3IAP.Initialize();
+		UIPersistentElements ui = Ui.Persistent();
+		UIEnergyPopup popup = Popup();
+		EnergySystem energy = _TEMP_Progress.energy;
+		Currency gold = _TEMP_Progress.progress.gold;
+		Ui.Step(1);
+		Assert.Equal("5", popup.energyDisplay.energyDisplay.text);
+		Assert.Equal(Language.Get("FULL"), popup.energyDisplay.rechargeTime.time.text);
+		Assert.False(popup.purchaseButton.activeSelf);
+
+		energy.Use();
+		energy.Use();
+		Ui.Step(1);
+		Assert.Equal("3", popup.energyDisplay.energyDisplay.text);
+		Assert.Matches("^29:5[0-9]$", popup.energyDisplay.rechargeTime.time.text);
+		Assert.True(popup.purchaseButton.activeSelf);
+
+		popup.Show("menu");
+		Assert.Equal(Language.Get("FREE"), popup.cost.text);
+		popup.Purchase();
+		Assert.True(energy.energyFull);
+		Assert.Equal(50, gold.amount);
+
+		energy.Use();
+		gold.Spend(40);
+		popup.Show("menu");
+		Assert.Equal("20", popup.cost.text);
+		popup.Purchase();
+		Assert.True(ui.iapMenu.visible);
+		Assert.False(energy.energyFull);
+		gold.Give(20);
+		popup.Purchase();
+		Assert.True(energy.energyFull);
+		Assert.Equal(10, gold.amount);
+
+		popup.notifyFull.isOn = true;
+		popup.OnNotifyFullClicked();
+		Restart();
+		Assert.True(SZ3Notifications.sendLivesNotification);
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using UnityEngine.UI;
 using Xunit;
 
 public class J06_DailyLevelsTests : GameTest
@@ -38,5 +39,40 @@ public class J06_DailyLevelsTests : GameTest
 		new ObfuscatedFile(DailyLevelManager.fileName).SetDateTime(DailyLevelManager.changeTimekey, DateTime.Now.AddMinutes(-1));
 		Restart();
 		Assert.Equal(DateTime.Today.AddDays(1), DailyLevelManager.changeTime);
+	}
+
+	[Fact]
+	public void PickerShowsStarsAndCountdownAndPlaySetsTheLevel()
+	{
+		UIDailyLevel picker = Ui.Make<UIDailyLevel>();
+		picker.levelButtons = new UIDailyLevelButton[3];
+		for (int i = 0; i < 3; i++)
+		{
+			UIDailyLevelButton b = picker.levelButtons[i] = Ui.Make<UIDailyLevelButton>(picker);
+			b.weapon = Ui.Make<Image>(b);
+			b.stars = new[] { Ui.Go(b), Ui.Go(b), Ui.Go(b) };
+		}
+		picker.backgroundDim = Ui.Panel();
+		picker.stars = Ui.Make<UIStarsList>(picker);
+		picker.inviteButton = Ui.Go(picker);
+		picker.loginButton = Ui.Go(picker);
+		picker.timer = Ui.Make<UIDateTime>(picker);
+		picker.timer.time = Ui.Make<Text>(picker);
+		picker.timer.precision = UIDateTimePrecision.HOURS;
+		Ui.Live(picker);
+		DailyLevelManager.RefreshDailyLevels(true);
+		DailyLevelManager.dailyLevels[1].score = .5f;
+		int played = 0;
+		picker.Show(() => played++, null);
+		Ui.Step(2);
+
+		Assert.Equal(new[] { true, false, false }, picker.levelButtons[1].stars.Select(s => s.activeSelf).ToArray());
+		Assert.False(picker.levelButtons[0].stars[0].activeSelf);
+		Assert.Matches("^" + Language.Get("TIME_REMAINING") + " [0-2][0-9]:[0-5][0-9]:[0-5][0-9]$", picker.timer.time.text);
+
+		picker.OnLevelButtonClicked(2);
+		picker.OnLevelButtonClicked(2);
+		Assert.Equal(DailyLevelManager.dailyLevels[2].levelId, LevelConfig.levelId);
+		Assert.Equal(1, played);
 	}
 }

@@ -28,6 +28,22 @@ static class Ui
 
 	public static TweenVisible Panel() { return Live(Make<TweenVisible>()); }
 
+	public static UIPersistentElements Persistent()
+	{
+		UIPersistentElements p = Make<UIPersistentElements>();
+		p.iapMenu = Make<UIIAPMenu>(p);
+		p.iapMenu.backgroundDim = Panel();
+		p.iapMenu.storeList = Make<UIList<StoreItem>>(p);
+		UIStoreListElement row = Make<UIStoreListElement>();
+		row.title = Make<Text>(row);
+		row.buyText = Make<Text>(row);
+		row.icon = Make<Image>(row);
+		p.iapMenu.storeList.elementPrefab = row.gameObject;
+		p.cratePopup = Make<UICratePopup>(p);
+		p.cratePopup.gold = Make<Text>(p.cratePopup);
+		return Live(p);
+	}
+
 	public static void Step(int n = 15)
 	{
 		for (int i = 0; i < n; i++)
@@ -97,8 +113,8 @@ public class J14_LevelMapTests : GameTest
 		gate.lockIcon = Ui.Go(gate);
 		UILevelLayout layout = Ui.Make<UILevelLayout>();
 		layout.manager = Ui.Live(menu);
-		layout.levelButton = LevelButton();
-		layout.gateButton = gate;
+		layout.levelButton = Ui.Live(LevelButton());
+		layout.gateButton = Ui.Live(gate);
 		LevelPathSegmentPointType L = LevelPathSegmentPointType.LEVEL, G = LevelPathSegmentPointType.GATE;
 		layout.segments = new[] { new LevelPathSegment { start = 1, points = Array.ConvertAll(new[] { L, L, L, G, L }, t => new LevelPathSegmentPoint(Vector2.zero, t)) } };
 		Ui.Live(layout);

@@ -78,7 +78,7 @@ public class J20_ExplosionTests : GameTest
 		Frames(1);
 		Assert.True(powerup);
 
-		Explosion.CreateExplosion(new Vector3(1f, 0f, 0f), 1.5f, 10f);
+		Explosion.CreateExplosion(new Vector3(-2f, 2f, 0f), 1.6f, 10f);
 		Assert.True(inSquare.dead);
 		Assert.False(outsideSquare.dead);
 		Assert.True(crate.flash.activeSelf);

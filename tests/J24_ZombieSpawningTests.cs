@@ -81,7 +81,7 @@ public class J24_ZombieSpawningTests : GameTest
 		GRList<Zombie> spawned = new GRList<Zombie>(10);
 
 		s.SpawnSectionZombies(5, 5, 0f, 2, 2, 2, spawned, zombies);
-		Assert.Equal(0, spawned.Count);
+		Assert.Empty(spawned);
 
 		// Target 0 + 10, plus all 5 reclaimed under the continue weights (not 2 under the first
 		// ones), over 4 segments left: 15 / 4 rounds to 4.
