@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The game's pointer input. inputs[0] is the primary pointer, read fresh from the engine's
 /// pointer whenever it is asked for, so it also works while the game is paused. The component
-/// sends OnPress to the UIButton a press begins on, and OnPress and OnClick when it is released
-/// over the same button.
+/// sends OnPress to the UIButton a press begins on, OnPress again on release, and OnClick when it
+/// is released over that button.
 /// </summary>
 public class InputManager : MonoBehaviour
 {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -95,7 +96,7 @@ public class J14_LevelMapTests : GameTest
 		b.star0 = Ui.Go(b);
 		b.star1 = Ui.Go(b);
 		b.star2 = Ui.Go(b);
-		b.spiralPrefab = Ui.Make<RectTransform>();
+		b.spiralPrefab = Ui.Live(Ui.Make<RectTransform>());
 		return b;
 	}
 
@@ -139,5 +140,100 @@ public class J14_LevelMapTests : GameTest
 		menu.levelInfo.Play();
 		Assert.Equal("game", Application.loadedLevelName);
 		Assert.Equal(levels[1].levelId, LevelConfig.levelId);
+	}
+
+	static SZ3FacebookUser User(string name)
+	{
+		return new SZ3FacebookUser(new Dictionary<string, object> { { "id", name }, { "first_name", name } });
+	}
+
+	[Fact]
+	public void ListKeepsItsListReusesRowsAndHidesExtras()
+	{
+		UIStarsList list = Ui.Make<UIStarsList>();
+		UIStarListElement row = Ui.Make<UIStarListElement>();
+		row.userImage = Ui.Make<Image>(row);
+		row.userName = Ui.Make<Text>(row);
+		row.stars = Ui.Make<Text>(row);
+		list.elementPrefab = row.gameObject;
+		Ui.Live(list);
+		Ui.Step(1);
+		SZ3Friends.Refresh(new List<SZ3UserInfo> { Friend("Ann", 3), Friend("Bob", 0), Friend("Cy", 7) });
+		UIStarListElement[] rows = list.GetComponentsInChildren<UIStarListElement>();
+		Assert.Equal(new[] { "1. Cy", "2. Ann" }, Array.ConvertAll(rows, r => r.userName.text));
+		Assert.Equal("7", rows[0].stars.text);
+
+		SZ3Friends.Refresh(new List<SZ3UserInfo> { Friend("Dee", 1) });
+		Assert.Equal("1. Dee", rows[0].userName.text);
+		Assert.False(rows[1].gameObject.activeSelf);
+		Assert.Equal(2, list.transform.childCount);
+	}
+
+	static SZ3UserInfo Friend(string name, int stars)
+	{
+		return new SZ3UserInfo(User(name), new SZ3PlayerScores(), stars);
+	}
+
+	[Fact]
+	public void RequestLivesStartsWithEveryFriendSelected()
+	{
+		SZ3Facebook.Initialize();
+		SZ3Facebook.facebookFriends.AddRange(new[] { User("Ann"), User("Bob") });
+		UIRequestLives panel = Ui.Make<UIRequestLives>();
+		panel.requestDisplay = Ui.Go(panel);
+		panel.inviteDisplay = Ui.Go(panel);
+		panel.sendButton = Ui.Make<Button>(panel);
+		panel.selectAll = Ui.Make<Toggle>(panel);
+		UIFriendSelectorList list = panel.friendsList = Ui.Make<UIFriendSelectorList>(panel);
+		list.selectAll = panel.selectAll;
+		UIFriendSelectorListElement row = Ui.Make<UIFriendSelectorListElement>();
+		row.selected = Ui.Make<Toggle>(row);
+		row.user = Ui.Make<UIFacebookUser>(row);
+		row.user.userImage = Ui.Make<Image>(row);
+		row.user.userName = Ui.Make<Text>(row);
+		list.elementPrefab = row.gameObject;
+		Ui.Live(panel);
+		Ui.Step(1);
+		Assert.False(panel.sendButton.interactable);
+
+		panel.Show();
+		Ui.Step(2);
+		Assert.Equal(2, list.GetSelectedFriendCount());
+		Assert.True(panel.sendButton.interactable);
+		list.GetComponentsInChildren<UIFriendSelectorListElement>()[0].selected.isOn = false;
+		Assert.Equal("Bob", list.GetSelectedUsers()[0].firstName);
+		Assert.Equal(1, list.GetSelectedFriendCount());
+		panel.selectAll.isOn = false;
+		Ui.Step(2);
+		Assert.Equal(0, list.GetSelectedFriendCount());
+		Assert.False(panel.sendButton.interactable);
+	}
+
+	[Fact]
+	public void PowerupPurchaseOpensTheShopWhenShort()
+	{
+		SZ3IAP.Initialize();
+		UIPersistentElements ui = Ui.Persistent();
+		UIPurchaseScreen screen = Ui.Make<UIPurchaseScreen>();
+		screen.powerupName = Ui.Make<Text>(screen);
+		screen.description = Ui.Make<Text>(screen);
+		screen.cost = Ui.Make<Text>(screen);
+		screen.amount = Ui.Make<Text>(screen);
+		UILevelInfo info = LevelInfo();
+		info.purchaseScreen = Ui.Live(screen);
+		Currency gold = _TEMP_Progress.progress.gold;
+		CollectablePowerup nuke = new CollectablePowerup("Clears the street", new UnsavedFile(new Dictionary<string, string>()), "nuke", 0, 3, gold, 80, "Nuke");
+
+		info.ShowPurchaseWindow(nuke);
+		Assert.Equal("80", screen.cost.text);
+		screen.Purchase();
+		Assert.True(ui.iapMenu.visible && screen.visible);
+		Assert.Equal("powerup", SZ3IAP.iapPath);
+		Assert.Equal(0, nuke.amount);
+		gold.Give(50);
+		screen.Purchase();
+		Assert.Equal(3, nuke.amount);
+		Assert.Equal(20, gold.amount);
+		Assert.False(screen.visible);
 	}
 }
