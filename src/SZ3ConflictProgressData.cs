@@ -41,7 +41,7 @@ public class SZ3ConflictProgressData : SZ3ProgressData
             levels[i].score = _file.GetFloat(levelScoreKey + levels[i].levelId);
         }
 
-        levels = _TEMP_Progress.levelsDirectory.levels;
+        levels = _TEMP_Progress.levelsDirectory.singleLevels;
         for(int i = 0; i < levels.Length; ++i)
         {
             if(levels[i].levelId < 0)
