@@ -42,37 +42,6 @@ namespace Amazon.Runtime
 
 	public delegate void AmazonServiceCallback<TRequest, TResponse>(AmazonServiceResult<TRequest, TResponse> responseObject);
 
-	/// <summary>Runs the SDK's callbacks on the next frame's Update, from a hidden object of the engine.</summary>
-	class Frames : MonoBehaviour
-	{
-		static Frames _host;
-		List<Action> _queued = new List<Action>();
-		List<Action> _due = new List<Action>();
-
-		public static void Later(Action a)
-		{
-			if (_host == null)
-			{
-				GameObject go = new GameObject("AWS SDK");
-				DontDestroyOnLoad(go);
-				_host = go.AddComponent<Frames>();
-			}
-			_host._queued.Add(a);
-		}
-
-		void Update()
-		{
-			List<Action> due = _due;
-			_due = new List<Action>();
-			due.ForEach(a => a());
-		}
-
-		void LateUpdate()
-		{
-			_due.AddRange(_queued);
-			_queued.Clear();
-		}
-	}
 
 	/// <summary>The stand-in's files in the data folder, as JSON of plain values (objects, arrays, strings, numbers, bools).</summary>
 	static class Store

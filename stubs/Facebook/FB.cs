@@ -199,37 +199,6 @@ namespace Facebook.Unity
 		}
 	}
 
-	/// <summary>Runs the SDK's callbacks on the next frame's Update, from a hidden object of the engine.</summary>
-	class Frames : MonoBehaviour
-	{
-		static Frames _host;
-		List<Action> _queued = new List<Action>();
-		List<Action> _due = new List<Action>();
-
-		public static void Later(Action a)
-		{
-			if (_host == null)
-			{
-				GameObject go = new GameObject("Facebook SDK");
-				DontDestroyOnLoad(go);
-				_host = go.AddComponent<Frames>();
-			}
-			_host._queued.Add(a);
-		}
-
-		void Update()
-		{
-			List<Action> due = _due;
-			_due = new List<Action>();
-			due.ForEach(a => a());
-		}
-
-		void LateUpdate()
-		{
-			_due.AddRange(_queued);
-			_queued.Clear();
-		}
-	}
 
 	static class GraphJson
 	{
