@@ -1,7 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// One level of the directory: its id, its look in the menus, and the player's best score on it.
+/// One level of the directory: its id, its look in the menus, the player's best score on it, and
+/// what it is built from: its size, shots, goals, and a data file holding its grid, zombie spawns
+/// and path.
 /// </summary>
 public class LevelInfo : ScriptableObject
 {
@@ -9,6 +11,14 @@ public class LevelInfo : ScriptableObject
 	[SerializeField] protected Sprite _weaponSprite;
 	[SerializeField] protected Texture _backgroundTexture;
 	[SerializeField] protected Texture _parallaxTexture;
+
+	public LevelBaseSettings baseSettings;
+	public TextAsset data;
+	public int shots;
+	public ZombieGoalSettings[] zombieGoals;
+	public int[] zombieTargets;
+	public LevelGoalSettings[] itemGoals;
+	public int[] itemCounts;
 
 	/// <summary>
 	/// Below 0 means the level has no id and keeps no score.
@@ -44,5 +54,27 @@ public class LevelInfo : ScriptableObject
 	public void OnDirectoryLoaded(int i, LevelsDirectory directory)
 	{
 		index = i;
+	}
+
+	/// <summary>
+	/// New goals for a play of the level, one for each zombie goal and its target.
+	/// </summary>
+	public ZombieGoal[] CreateZombieGoals()
+	{
+		ZombieGoal[] g = new ZombieGoal[zombieGoals.Length];
+		for (int i = 0; i < g.Length; ++i)
+			g[i] = new ZombieGoal(zombieGoals[i], zombieTargets[i]);
+		return g;
+	}
+
+	/// <summary>
+	/// New goals for a play of the level, one for each goal item and its count.
+	/// </summary>
+	public LevelGoal[] CreateItemGoals()
+	{
+		LevelGoal[] g = new LevelGoal[itemGoals.Length];
+		for (int i = 0; i < g.Length; ++i)
+			g[i] = new LevelGoal(itemGoals[i], itemCounts[i]);
+		return g;
 	}
 }

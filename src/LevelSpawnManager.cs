@@ -5,4 +5,11 @@
 public class LevelSpawnManager
 {
 	public LevelBaseSettings settings;
+	public ZombieSpawnSettings zombieSpawns;
+
+	/// <summary>
+	/// The zombie standing in each spawn cell, and every zombie spawned so far.
+	/// </summary>
+	public Zombie[,] zombies;
+	public GRList<Zombie> spawnedZombies;
 }

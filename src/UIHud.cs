@@ -6,4 +6,5 @@ using UnityEngine;
 public class UIHud : MonoBehaviour
 {
 	public UIPointManager points;
+	public UIBonusRoulette roulette;
 }
