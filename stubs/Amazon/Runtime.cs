@@ -56,36 +56,13 @@ namespace Amazon.Runtime
 			string path = PathOf(name);
 			if (!File.Exists(path))
 				return new Dictionary<string, object>();
-			using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(path)))
-				return (Dictionary<string, object>)Convert(doc.RootElement);
+			return (Dictionary<string, object>)PlainJson.Parse(File.ReadAllText(path));
 		}
 
 		public static void Write(string name, Dictionary<string, object> data)
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
 			File.WriteAllText(PathOf(name), JsonSerializer.Serialize(data));
-		}
-
-		static object Convert(JsonElement e)
-		{
-			switch (e.ValueKind)
-			{
-				case JsonValueKind.Object:
-					Dictionary<string, object> d = new Dictionary<string, object>();
-					foreach (JsonProperty p in e.EnumerateObject())
-						d[p.Name] = Convert(p.Value);
-					return d;
-				case JsonValueKind.Array:
-					List<object> l = new List<object>();
-					foreach (JsonElement i in e.EnumerateArray())
-						l.Add(Convert(i));
-					return l;
-				case JsonValueKind.String: return e.GetString();
-				case JsonValueKind.Number: return e.GetDouble();
-				case JsonValueKind.True: return true;
-				case JsonValueKind.False: return false;
-				default: return null;
-			}
 		}
 	}
 }

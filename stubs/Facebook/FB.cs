@@ -81,7 +81,7 @@ namespace Facebook.Unity
 			else
 			{
 				if (_graph == null)
-					_graph = (Dictionary<string, object>)GraphJson.Parse(File.ReadAllText(path));
+					_graph = (Dictionary<string, object>)PlainJson.Parse(File.ReadAllText(path));
 				string id = (string)Me()["id"];
 				AccessToken.CurrentAccessToken = new AccessToken { TokenString = "token-" + id, UserId = id, Permissions = new List<string>(permissions) };
 				r.ResultDictionary = new Dictionary<string, object> { { "user_id", id }, { "access_token", "token-" + id } };
@@ -196,38 +196,6 @@ namespace Facebook.Unity
 		{
 			if (callback != null)
 				Frames.Later(() => callback((T)(IResult)r));
-		}
-	}
-
-
-	static class GraphJson
-	{
-		public static object Parse(string json)
-		{
-			using (JsonDocument doc = JsonDocument.Parse(json))
-				return Convert(doc.RootElement);
-		}
-
-		static object Convert(JsonElement e)
-		{
-			switch (e.ValueKind)
-			{
-				case JsonValueKind.Object:
-					Dictionary<string, object> d = new Dictionary<string, object>();
-					foreach (JsonProperty p in e.EnumerateObject())
-						d[p.Name] = Convert(p.Value);
-					return d;
-				case JsonValueKind.Array:
-					List<object> l = new List<object>();
-					foreach (JsonElement i in e.EnumerateArray())
-						l.Add(Convert(i));
-					return l;
-				case JsonValueKind.String: return e.GetString();
-				case JsonValueKind.Number: return e.GetDouble();
-				case JsonValueKind.True: return true;
-				case JsonValueKind.False: return false;
-				default: return null;
-			}
 		}
 	}
 }
