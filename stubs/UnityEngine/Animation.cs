@@ -249,10 +249,7 @@ namespace UnityEngine
 		public void SetIKPositionWeight(AvatarIKGoal goal, float value) { _ikPositionWeight[(int)goal] = value; }
 		public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { _ikRotation[(int)goal] = goalRotation; }
 		public void SetIKRotationWeight(AvatarIKGoal goal, float value) { _ikRotationWeight[(int)goal] = value; }
-		public Vector3 GetIKPosition(AvatarIKGoal goal) { return _ikPosition[(int)goal]; }
 		public float GetIKPositionWeight(AvatarIKGoal goal) { return _ikPositionWeight[(int)goal]; }
-		public Quaternion GetIKRotation(AvatarIKGoal goal) { return _ikRotation[(int)goal]; }
-		public float GetIKRotationWeight(AvatarIKGoal goal) { return _ikRotationWeight[(int)goal]; }
 
 		// One update: a pending Play switches state, the state's time runs on by the frame's time and
 		// the events of its clip between the old and the new time are sent to the object.

@@ -61,8 +61,6 @@ namespace UnityEngine
 
 		public void SetMatrix(string name, Matrix4x4 value) { _properties[name] = value; }
 		public void SetTexture(string name, Texture value) { _properties[name] = value; }
-		public Matrix4x4 GetMatrix(string name) { object v; return _properties.TryGetValue(name, out v) ? (Matrix4x4)v : Matrix4x4.identity; }
-		public Texture GetTexture(string name) { object v; return _properties.TryGetValue(name, out v) ? (Texture)v : null; }
 
 		internal override void OnCloned()
 		{

@@ -32,8 +32,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void Normalize() { this = normalized; }
-
 		public float this[int i]
 		{
 			get { return i == 0 ? x : i == 1 ? y : z; }
