@@ -36,8 +36,6 @@ public class Grid {
 		}
 	}
 
-	public Grid() : this( 0, 0 ) { }
-
 	public Grid( int w, int h ) : this( w, h, 1 ) { }
 
 	public Grid( int w, int h, int s ) {

@@ -78,7 +78,6 @@ public class LevelManager : MonoBehaviour
 		Debug.Log("Bonus roulette: " + bonusSettings.items.Length + " items");
 
 		// The first section's zombies, aiming at the spawn count over the whole level.
-		spawnManager.zombieSpawns = spawns;
 		spawnManager.zombies = new Zombie[spawns.spawns.width, spawns.spawns.height];
 		spawnManager.spawnedZombies = new GRList<Zombie>(spawns.totalSpawnPoints);
 		spawns.CreateCollectionSpawner(zombieGoals);

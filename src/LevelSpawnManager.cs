@@ -5,7 +5,6 @@
 public class LevelSpawnManager
 {
 	public LevelBaseSettings settings;
-	public ZombieSpawnSettings zombieSpawns;
 
 	/// <summary>
 	/// The zombie standing in each spawn cell, and every zombie spawned so far.

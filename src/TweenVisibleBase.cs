@@ -29,9 +29,4 @@ public abstract class TweenVisibleBase : MonoBehaviour
 	{
 		Hide(null, 0f);
 	}
-
-	public void Hide(Action callback)
-	{
-		Hide(callback, 0f);
-	}
 }

@@ -8,6 +8,5 @@ public class ZombieGoalSettings : ScriptableObject
 	public Zombie zombie;
 
 	public string displayName;
-	public Sprite sprite;
 	public Sprite largeSprite;
 }

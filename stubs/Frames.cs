@@ -1,7 +1,7 @@
-// Shared by the service stand-ins (Facebook, Amazon), not any library's own code: runs their SDK
-// callbacks on a later frame of the engine, from a hidden object kept across scene loads, as the
-// device SDKs answer (it ends with the engine's objects, EngineHost.Reset); and reads their JSON
-// data files into plain values.
+// Shared by the service stand-ins (Facebook, Amazon, Google billing), not any library's own code:
+// runs their SDK callbacks on a later frame of the engine, from a hidden object kept across scene
+// loads, as the device SDKs answer (it ends with the engine's objects, EngineHost.Reset); and reads
+// the JSON data files of the Facebook and Amazon ones into plain values.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;

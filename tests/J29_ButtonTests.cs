@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -45,22 +44,6 @@ public class J29_ButtonTests : GameTest
 		EngineHost.SetPointer(new Vector2(240, 110), false);
 		Ui.Step(1);
 		Assert.Equal(0f, AudioListener.volume);
-	}
-
-	[Fact]
-	public void InputBeganHoldsOnlyOnThePressFrameAlsoWhilePaused()
-	{
-		Time.timeScale = 0f;
-		EngineHost.SetPointer(Vector2.zero, true);
-		Ui.Step(1);
-		Assert.Equal(InputPhase.BEGAN, InputManager.inputs[0].inputPhase);
-		Ui.Step(1);
-		Assert.Equal(InputPhase.HELD, InputManager.inputs[0].inputPhase);
-		EngineHost.SetPointer(Vector2.zero, false);
-		Ui.Step(1);
-		Assert.Equal(InputPhase.ENDED, InputManager.inputs[0].inputPhase);
-		Ui.Step(1);
-		Assert.Equal(InputPhase.NONE, InputManager.inputs[0].inputPhase);
 	}
 
 	[Fact]

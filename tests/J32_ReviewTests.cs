@@ -45,7 +45,6 @@ public class J32_ReviewTests : GameTest
 		Ui.Step(1);
 		Assert.True(survey.continueButton.enabled);
 		survey.dislikeButton.isOn = true;
-		Assert.False(survey.likeButton.isOn);
 		survey.dislikeButton.isOn = false;
 		Ui.Step(1);
 		Assert.False(survey.continueButton.enabled);

@@ -9,12 +9,10 @@ namespace Amazon.CognitoIdentity
 {
 	public class CognitoAWSCredentials : AWSCredentials
 	{
-		public string IdentityPoolId { get; private set; }
 		public RegionEndpoint Region { get; private set; }
 
 		public CognitoAWSCredentials(string identityPoolId, RegionEndpoint region)
 		{
-			IdentityPoolId = identityPoolId;
 			Region = region;
 		}
 

@@ -24,10 +24,7 @@ namespace Amazon.CognitoSync.SyncManager
 
 	public delegate bool SyncConflictDelegate(Dataset dataset, List<SyncConflict> conflicts);
 
-	public class SyncSuccessEventArgs : EventArgs
-	{
-		public List<Record> UpdatedRecords { get; internal set; }
-	}
+	public class SyncSuccessEventArgs : EventArgs { }
 
 	public class SyncFailureEventArgs : EventArgs
 	{
@@ -54,12 +51,10 @@ namespace Amazon.CognitoSync.SyncManager
 	{
 		public string Key { get { return RemoteRecord.Key; } }
 		public Record RemoteRecord { get; private set; }
-		public Record LocalRecord { get; private set; }
 
-		internal SyncConflict(Record remote, Record local)
+		internal SyncConflict(Record remote)
 		{
 			RemoteRecord = remote;
-			LocalRecord = local;
 		}
 
 		public Record ResolveWithValue(string value)
@@ -105,12 +100,6 @@ namespace Amazon.CognitoSync.SyncManager
 			}
 		}
 
-		public string Get(string key)
-		{
-			Record r;
-			return _records.TryGetValue(key, out r) ? r.Value : null;
-		}
-
 		/// <summary>Marks the record changed since the last sync, unless it already holds the value.</summary>
 		public void Put(string key, string value)
 		{
@@ -135,7 +124,6 @@ namespace Amazon.CognitoSync.SyncManager
 
 		void Synchronize()
 		{
-			List<Record> updated = new List<Record>();
 			try
 			{
 				Dictionary<string, object> remote = Store.Read(RemoteFile);
@@ -156,9 +144,9 @@ namespace Amazon.CognitoSync.SyncManager
 					if (local != null && local.IsModified && local.SyncCount >= r.SyncCount)
 						continue;
 					if (local != null && local.IsModified && local.Value != r.Value)
-						conflicts.Add(new SyncConflict(r, local));
+						conflicts.Add(new SyncConflict(r));
 					else
-						updated.Add(_records[kv.Key] = r);
+						_records[kv.Key] = r;
 				}
 				SaveLocal();
 				if (conflicts.Count > 0 && (OnSyncConflict == null || !OnSyncConflict(this, conflicts)))
@@ -190,7 +178,7 @@ namespace Amazon.CognitoSync.SyncManager
 				return;
 			}
 			if (OnSyncSuccess != null)
-				OnSyncSuccess(this, new SyncSuccessEventArgs { UpdatedRecords = updated });
+				OnSyncSuccess(this, new SyncSuccessEventArgs());
 		}
 
 		static Dictionary<string, object> Records(Dictionary<string, object> file)

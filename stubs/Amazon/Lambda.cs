@@ -35,7 +35,6 @@ namespace Amazon.Lambda
 			string answer = _answerFolder == Application.persistentDataPath ? _answer : "failed";
 			AmazonServiceResult<InvokeRequest, InvokeResponse> result = new AmazonServiceResult<InvokeRequest, InvokeResponse>
 			{
-				Request = request,
 				Response = new InvokeResponse { Payload = new MemoryStream(Encoding.ASCII.GetBytes(answer)) }
 			};
 			Frames.Later(() => callback(result));
@@ -45,13 +44,13 @@ namespace Amazon.Lambda
 
 namespace Amazon.Lambda.Model
 {
-	public class InvokeRequest : AmazonWebServiceRequest
+	public class InvokeRequest
 	{
 		public string FunctionName { get; set; }
 		public string Payload { get; set; }
 	}
 
-	public class InvokeResponse : AmazonWebServiceResponse
+	public class InvokeResponse
 	{
 		public MemoryStream Payload { get; set; }
 	}

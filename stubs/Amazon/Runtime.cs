@@ -27,21 +27,15 @@ namespace Amazon.Runtime
 {
 	public abstract class AWSCredentials { }
 
-	public class AmazonWebServiceRequest { }
-	public class AmazonWebServiceResponse { }
-
 	public class AsyncOptions { }
 
 	public class AmazonServiceResult<TRequest, TResponse>
 	{
-		public TRequest Request { get; internal set; }
 		public TResponse Response { get; internal set; }
 		public Exception Exception { get; internal set; }
-		public object state { get; internal set; }
 	}
 
 	public delegate void AmazonServiceCallback<TRequest, TResponse>(AmazonServiceResult<TRequest, TResponse> responseObject);
-
 
 	/// <summary>The stand-in's files in the data folder, as JSON of plain values (objects, arrays, strings, numbers, bools).</summary>
 	static class Store

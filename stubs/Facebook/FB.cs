@@ -15,9 +15,9 @@ using UnityEngine;
 
 namespace Facebook.Unity
 {
-	public enum HttpMethod { GET, POST, DELETE }
+	public enum HttpMethod { GET, DELETE }
 
-	public enum OGActionType { SEND, ASKFOR, TURN }
+	public enum OGActionType { SEND, ASKFOR }
 
 	public interface IResult
 	{
@@ -29,18 +29,10 @@ namespace Facebook.Unity
 
 	public interface IGraphResult : IResult { }
 	public interface IAppRequestResult : IResult { }
-	public interface ILoginResult : IResult { AccessToken AccessToken { get; } }
+	public interface ILoginResult : IResult { }
 
 	public delegate void FacebookDelegate<T>(T result) where T : IResult;
 	public delegate void InitDelegate();
-
-	public class AccessToken
-	{
-		public static AccessToken CurrentAccessToken { get; internal set; }
-		public string TokenString { get; internal set; }
-		public string UserId { get; internal set; }
-		public IEnumerable<string> Permissions { get; internal set; }
-	}
 
 	class Result : IGraphResult, IAppRequestResult, ILoginResult
 	{
@@ -48,16 +40,16 @@ namespace Facebook.Unity
 		public IDictionary<string, object> ResultDictionary { get; set; }
 		public string RawResult { get { return ResultDictionary == null ? null : JsonSerializer.Serialize(ResultDictionary); } }
 		public bool Cancelled { get { return false; } }
-		public AccessToken AccessToken { get { return AccessToken.CurrentAccessToken; } }
 	}
 
 	public static class FB
 	{
 		static Dictionary<string, object> _graph;
 		static int _requestCount;
+		static bool _initialized;
+		static string _userId;
 
-		public static bool IsInitialized { get; private set; }
-		public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
+		public static bool IsLoggedIn { get { return _userId != null; } }
 
 		/// <summary>Requests sent with AppRequest, oldest first (the stand-in's record, for tests).</summary>
 		public static List<Dictionary<string, object>> sentRequests { get; private set; }
@@ -66,15 +58,15 @@ namespace Facebook.Unity
 		{
 			_graph = null;
 			sentRequests = new List<Dictionary<string, object>>();
-			AccessToken.CurrentAccessToken = null;
-			Frames.Later(() => { IsInitialized = true; if (onInitComplete != null) onInitComplete(); });
+			_userId = null;
+			Frames.Later(() => { _initialized = true; if (onInitComplete != null) onInitComplete(); });
 		}
 
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
 		{
 			Result r = new Result();
 			string path = Environment.GetEnvironmentVariable("FACEBOOK_GRAPH");
-			if (!IsInitialized)
+			if (!_initialized)
 				r.Error = "FB.Init has not been called";
 			else if (string.IsNullOrEmpty(path) || !File.Exists(path))
 				r.Error = "Login failed: no graph file";
@@ -82,16 +74,15 @@ namespace Facebook.Unity
 			{
 				if (_graph == null)
 					_graph = (Dictionary<string, object>)PlainJson.Parse(File.ReadAllText(path));
-				string id = (string)Me()["id"];
-				AccessToken.CurrentAccessToken = new AccessToken { TokenString = "token-" + id, UserId = id, Permissions = new List<string>(permissions) };
-				r.ResultDictionary = new Dictionary<string, object> { { "user_id", id }, { "access_token", "token-" + id } };
+				_userId = (string)Me()["id"];
+				r.ResultDictionary = new Dictionary<string, object> { { "user_id", _userId }, { "access_token", "token-" + _userId } };
 			}
 			Answer(callback, r);
 		}
 
 		public static void LogOut()
 		{
-			AccessToken.CurrentAccessToken = null;
+			_userId = null;
 		}
 
 		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, IDictionary<string, string> formData)
@@ -111,7 +102,7 @@ namespace Facebook.Unity
 					r.ResultDictionary = new Dictionary<string, object> { { "success", true } };
 				}
 			}
-			else if (method == HttpMethod.GET)
+			else
 			{
 				int q = query.IndexOf('?');
 				string node = (q < 0 ? query : query.Substring(0, q)).Trim('/');
@@ -121,8 +112,6 @@ namespace Facebook.Unity
 				else
 					r.ResultDictionary = Fields(user, node == "me", q < 0 ? "id" : query.Substring(q + 1).Replace("fields=", ""));
 			}
-			else
-				r.Error = "(#3) Method not supported by the stand-in";
 			Answer(callback, r);
 		}
 

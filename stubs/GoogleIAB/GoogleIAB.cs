@@ -86,7 +86,7 @@ public static class GoogleIABManager
 	public static event Action<GooglePurchase> consumePurchaseSucceededEvent { add { Store.Get().consumeSucceeded += value; } remove { Store.Get().consumeSucceeded -= value; } }
 	public static event Action<string> consumePurchaseFailedEvent { add { Store.Get().consumeFailed += value; } remove { Store.Get().consumeFailed -= value; } }
 
-	/// <summary>The store, the listeners and the device's pending answers, on a hidden object of the frame loop.</summary>
+	/// <summary>The store and the listeners, on a hidden object of the frame loop.</summary>
 	internal class Store : MonoBehaviour
 	{
 		static Store _store;
@@ -98,7 +98,6 @@ public static class GoogleIABManager
 		internal Action<string, int> purchaseFailed;
 		internal readonly List<GoogleSkuInfo> products = new List<GoogleSkuInfo>();
 		internal readonly List<GooglePurchase> owned = new List<GooglePurchase>();
-		List<Action> _queued = new List<Action>(), _due = new List<Action>();
 		int _orders;
 
 		internal static Store Get()
@@ -114,7 +113,7 @@ public static class GoogleIABManager
 
 		internal void Later(Action<Store> answer)
 		{
-			_queued.Add(() => answer(this));
+			Frames.Later(() => answer(this));
 		}
 
 		internal GooglePurchase NewPurchase(string productId)
@@ -166,19 +165,6 @@ public static class GoogleIABManager
 			}
 			owned.Remove(purchase);
 			consumeSucceeded?.Invoke(purchase);
-		}
-
-		void Update()
-		{
-			List<Action> due = _due;
-			_due = new List<Action>();
-			due.ForEach(a => a());
-		}
-
-		void LateUpdate()
-		{
-			_due.AddRange(_queued);
-			_queued.Clear();
 		}
 	}
 }

@@ -30,7 +30,7 @@ namespace Prime31
 			Debug.Log("Flurry setGender " + gender);
 		}
 
-				public static void logEvent(string eventName, bool isTimed)
+		public static void logEvent(string eventName, bool isTimed)
 		{
 			Debug.Log("Flurry logEvent " + eventName + " timed=" + isTimed);
 		}

@@ -91,17 +91,14 @@ namespace UnityEngine
 		public bool enabled;
 		public float time;
 		public float weight;
-		public float speed = 1f;
 		public int layer;
 		public AnimationBlendMode blendMode;
-		internal List<Transform> _mixingTransforms = new List<Transform>();
 
-		public string name { get { return clip.name; } }
 		public float length { get { return clip.length; } }
 
+		// No bones are posed, so the mix needs no record.
 		public void AddMixingTransform(Transform mix, bool recursive = true)
 		{
-			_mixingTransforms.Add(mix);
 		}
 	}
 
@@ -166,7 +163,7 @@ namespace UnityEngine
 			foreach (AnimationState s in _states.Values)
 			{
 				if (!s.enabled) continue;
-				s.time += deltaTime * s.speed;
+				s.time += deltaTime;
 				if (s.time >= s.length)
 				{
 					s.enabled = false;
@@ -186,7 +183,6 @@ namespace UnityEngine
 	{
 		public int shortNameHash;
 		public float length;
-		public float normalizedTime;
 
 		public bool IsName(string name)
 		{
@@ -240,7 +236,7 @@ namespace UnityEngine
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
-			return new AnimatorStateInfo { shortNameHash = _state, length = _length, normalizedTime = _length > 0f ? _time / _length : 0f };
+			return new AnimatorStateInfo { shortNameHash = _state, length = _length };
 		}
 
 		public void SetLookAtPosition(Vector3 lookAtPosition) { _lookAtPosition = lookAtPosition; }

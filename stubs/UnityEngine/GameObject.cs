@@ -17,8 +17,6 @@ namespace UnityEngine
 		public Transform transform { get; internal set; }
 		public int layer { get; set; }
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name) : this(name, true) { }
 
 		internal GameObject(string name, bool withTransform)

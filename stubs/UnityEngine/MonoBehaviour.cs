@@ -28,7 +28,7 @@ namespace UnityEngine
 		{
 			if (!gameObject.activeInHierarchy || gameObject.isAsset)
 			{
-				Debug.LogWarning("Coroutine couldn't be startSent because the game object '" + name + "' is inactive!");
+				Debug.LogWarning("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
 				return null;
 			}
 			var c = new Coroutine(this, routine);

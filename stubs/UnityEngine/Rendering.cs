@@ -46,7 +46,6 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Shader shader;
 		public int renderQueue = 2000;
 		Dictionary<string, object> _properties = new Dictionary<string, object>();
 
@@ -56,7 +55,6 @@ namespace UnityEngine
 
 		public Material(Shader shader)
 		{
-			this.shader = shader;
 		}
 
 		public void SetMatrix(string name, Matrix4x4 value) { _properties[name] = value; }
@@ -75,17 +73,14 @@ namespace UnityEngine
 		int[] _triangles = new int[0];
 		Vector2[] _uv = new Vector2[0];
 
-		public Bounds bounds;
-
 		// The arrays are copied in and out, so a caller's array never changes the mesh by itself.
 		public Vector3[] vertices { get { return (Vector3[])_vertices.Clone(); } set { _vertices = (Vector3[])value.Clone(); } }
 		public int[] triangles { get { return (int[])_triangles.Clone(); } set { _triangles = (int[])value.Clone(); } }
 		public Vector2[] uv { get { return (Vector2[])_uv.Clone(); } set { _uv = (Vector2[])value.Clone(); } }
 
+		// Nothing reads the bounds here.
 		public void RecalculateBounds()
 		{
-			bounds = new Bounds(_vertices.Length > 0 ? _vertices[0] : Vector3.zero, Vector3.zero);
-			foreach (Vector3 v in _vertices) bounds.Encapsulate(v);
 		}
 	}
 
@@ -123,25 +118,12 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		bool _playing;
-
-		public bool isPlaying { get { return _playing; } }
-
 		public void Play(bool withChildren = true)
 		{
-			Set(true, withChildren);
 		}
 
 		public void Stop(bool withChildren = true)
 		{
-			Set(false, withChildren);
-		}
-
-		void Set(bool playing, bool withChildren)
-		{
-			_playing = playing;
-			if (!withChildren) return;
-			foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) p._playing = playing;
 		}
 	}
 

@@ -4,7 +4,6 @@
 using System;
 using System.IO;
 using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -55,8 +54,6 @@ namespace UnityEngine
 		public string error { get { return isDone ? _error : null; } }
 
 		public byte[] bytes { get { return isDone ? _bytes : new byte[0]; } }
-
-		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
 		public Texture2D texture { get { return new Texture2D(8, 8); } }
 	}

@@ -3,35 +3,27 @@
 // itself; whoever drives the UI (a test, the host) calls the handlers with a PointerEventData.
 namespace UnityEngine.EventSystems
 {
-	public interface IEventSystemHandler
-	{
-	}
-
-	public interface IPointerClickHandler : IEventSystemHandler
+	public interface IPointerClickHandler
 	{
 		void OnPointerClick(PointerEventData eventData);
 	}
 
-	public interface IPointerDownHandler : IEventSystemHandler
+	public interface IPointerDownHandler
 	{
 		void OnPointerDown(PointerEventData eventData);
 	}
 
-	public interface IPointerEnterHandler : IEventSystemHandler
+	public interface IPointerEnterHandler
 	{
 		void OnPointerEnter(PointerEventData eventData);
 	}
 
-	public interface IPointerExitHandler : IEventSystemHandler
+	public interface IPointerExitHandler
 	{
 		void OnPointerExit(PointerEventData eventData);
 	}
 
-	public class BaseEventData
-	{
-	}
-
-	public class PointerEventData : BaseEventData
+	public class PointerEventData
 	{
 		// The object that received the press now held, null when none is held.
 		public GameObject pointerPress { get; set; }

@@ -1,5 +1,5 @@
-// Stand-in for the UI graphics of UnityEngine.UI: Graphic, MaskableGraphic, Image and Text hold their
-// colour, material, sprite and text. Nothing is laid out, measured or drawn.
+// Stand-in for the UI graphics of UnityEngine.UI: Graphic, Image and Text hold their colour, material,
+// sprite and text. Nothing is laid out, measured or drawn.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -25,17 +25,13 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public abstract class MaskableGraphic : Graphic
-	{
-	}
-
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		public Sprite sprite;
 		public float fillAmount = 1f;
 	}
 
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		public string text;
 	}

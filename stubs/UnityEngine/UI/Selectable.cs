@@ -14,14 +14,12 @@ namespace UnityEngine.UI
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable = true;
-		public Graphic targetGraphic;
 		public SpriteState spriteState;
 
-		// The target graphic as an Image; with none set, the Image on the same object.
+		// The target graphic: the Image on the same object.
 		public Image image
 		{
-			get { return (targetGraphic != null ? targetGraphic : GetComponent<Graphic>()) as Image; }
-			set { targetGraphic = value; }
+			get { return GetComponent<Image>(); }
 		}
 	}
 
