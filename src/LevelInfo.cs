@@ -11,6 +11,7 @@ public class LevelInfo : ScriptableObject
 	[SerializeField] protected Sprite _weaponSprite;
 	[SerializeField] protected Texture _backgroundTexture;
 	[SerializeField] protected Texture _parallaxTexture;
+	protected float _score;
 
 	public LevelBaseSettings baseSettings;
 	public TextAsset data;
@@ -34,9 +35,9 @@ public class LevelInfo : ScriptableObject
 	public int index { get; protected set; }
 
 	/// <summary>
-	/// Best score as a fraction of the points for the third star.
+	/// Best score as a fraction of the points for the third star; a lower score leaves it as it is.
 	/// </summary>
-	public float score { get; set; }
+	public float score { get { return _score; } set { _score = Mathf.Max(_score, value); } }
 
 	/// <summary>
 	/// 0 to 3: one for each star threshold of the default star settings the best score reached.

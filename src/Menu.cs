@@ -8,6 +8,7 @@ using UnityEngine;
 public class Menu : MonoBehaviour
 {
 	public UILevelInfo levelInfo;
+	public UIDailyLevel dailyLevels;
 
 	protected static bool _servicesStarted;
 
@@ -66,6 +67,14 @@ public class Menu : MonoBehaviour
 	{
 		IGoal[] goals = level.CreateZombieGoals().Concat<IGoal>(level.CreateItemGoals()).ToArray();
 		levelInfo.Show(level, goals, OnPlayLevel, null, true);
+	}
+
+	/// <summary>
+	/// Opens the daily levels panel; playing one from there loads the game scene.
+	/// </summary>
+	public void ShowDailyLevels()
+	{
+		dailyLevels.Show(OnPlayLevel, null, true);
 	}
 
 	protected void OnPlayLevel()

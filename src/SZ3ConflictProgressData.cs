@@ -39,6 +39,7 @@ public class SZ3ConflictProgressData : SZ3ProgressData
                 continue;
 
             levels[i].score = _file.GetFloat(levelScoreKey + levels[i].levelId);
+            _file.SetFloat(levelScoreKey + levels[i].levelId, levels[i].score);
         }
 
         levels = _TEMP_Progress.levelsDirectory.singleLevels;
@@ -48,6 +49,7 @@ public class SZ3ConflictProgressData : SZ3ProgressData
                 continue;
 
             levels[i].score = _file.GetFloat(levelScoreKey + levels[i].levelId);
+            _file.SetFloat(levelScoreKey + levels[i].levelId, levels[i].score);
         }
 
 

@@ -27,6 +27,12 @@ public class UIPurchaseScreen : TweenVisible
 
 	public void Purchase()
 	{
+		// The powerup is cleared once bought, so a second click while the offer hides buys nothing.
+		if (_powerup == null)
+		{
+			return;
+		}
+
 		if (!_powerup.Purchase())
 		{
 			UIPersistentElements.instance.iapMenu.Show(_powerup.refillCost, null, false, "powerup");
@@ -36,9 +42,11 @@ public class UIPurchaseScreen : TweenVisible
 		// Cleared first so a second click cannot report the purchase twice.
 		var onPurchased = _onPurchased;
 		_onPurchased = null;
+		CollectablePowerup powerup = _powerup;
+		_powerup = null;
 		if (onPurchased != null)
 		{
-			onPurchased(_powerup);
+			onPurchased(powerup);
 		}
 		Hide();
 	}

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -11,7 +12,7 @@ public class J06_DailyLevelsTests : GameTest
 	}
 
 	[Fact]
-	public void J06_ThreeSingleLevelsPickedAndKeptAcrossRestart()
+	public void ThreeSingleLevelsPickedAndKeptAcrossRestart()
 	{
 		int[] ids = DailyIds();
 		int[] singles = _TEMP_Progress.levelsDirectory.singleLevels.Select(l => l.levelId).ToArray();
@@ -42,8 +43,11 @@ public class J06_DailyLevelsTests : GameTest
 	}
 
 	[Fact]
-	public void PickerShowsStarsAndCountdownAndPlaySetsTheLevel()
+	public void J06_MenuOpensTheDailyLevelsWithStarsAndCountdownAndPlayingOneLoadsIt()
 	{
+		Application.LoadLevel("menu");
+		Menu menu = Ui.Live(Ui.Make<Menu>());
+		Ui.Step(1);
 		UIDailyLevel picker = Ui.Make<UIDailyLevel>();
 		picker.levelButtons = new UIDailyLevelButton[3];
 		for (int i = 0; i < 3; i++)
@@ -59,20 +63,19 @@ public class J06_DailyLevelsTests : GameTest
 		picker.timer = Ui.Make<UIDateTime>(picker);
 		picker.timer.time = Ui.Make<Text>(picker);
 		picker.timer.precision = UIDateTimePrecision.HOURS;
-		Ui.Live(picker);
+		menu.dailyLevels = Ui.Live(picker);
 		DailyLevelManager.RefreshDailyLevels(true);
 		DailyLevelManager.dailyLevels[1].score = .5f;
-		int played = 0;
-		picker.Show(() => played++, null);
+		menu.ShowDailyLevels();
 		Ui.Step(2);
 
+		Assert.True(picker.visible && picker.backgroundDim.visible);
 		Assert.Equal(new[] { true, false, false }, picker.levelButtons[1].stars.Select(s => s.activeSelf).ToArray());
 		Assert.False(picker.levelButtons[0].stars[0].activeSelf);
 		Assert.Matches("^" + Language.Get("TIME_REMAINING") + " [0-2][0-9]:[0-5][0-9]:[0-5][0-9]$", picker.timer.time.text);
 
 		picker.OnLevelButtonClicked(2);
-		picker.OnLevelButtonClicked(2);
+		Assert.Equal("game", Application.loadedLevelName);
 		Assert.Equal(DailyLevelManager.dailyLevels[2].levelId, LevelConfig.levelId);
-		Assert.Equal(1, played);
 	}
 }

@@ -47,14 +47,15 @@ public class J07_CloudSyncTests : SocialTest
 		return (string)JsonNode.Parse(File.ReadAllText(RemotePath))["records"][key]["value"];
 	}
 
-	/// <summary>Another device of the player syncs these values.</summary>
-	void OtherDevice(int level, int gold)
+	/// <summary>Another device of the player syncs these values, with its best score on level 5.</summary>
+	void OtherDevice(int level, int gold, float score = 0f)
 	{
 		JsonNode remote = JsonNode.Parse(File.ReadAllText(RemotePath));
 		long count = (long)remote["syncCount"] + 1;
 		remote["syncCount"] = count;
 		remote["records"]["currentLevel"] = new JsonObject { ["value"] = level.ToString(), ["syncCount"] = count };
 		remote["records"]["gold_amount"] = new JsonObject { ["value"] = gold.ToString(), ["syncCount"] = count };
+		remote["records"]["levelScore_5"] = new JsonObject { ["value"] = score.ToString("R", System.Globalization.CultureInfo.InvariantCulture), ["syncCount"] = count };
 		File.WriteAllText(RemotePath, remote.ToJsonString());
 	}
 
@@ -68,7 +69,8 @@ public class J07_CloudSyncTests : SocialTest
 		Assert.Equal("50", Remote("gold_amount"));
 
 		// The other device went further but spent gold; this one earned gold.
-		OtherDevice(4, 10);
+		OtherDevice(4, 10, .5f);
+		_TEMP_Progress.levelsDirectory.organizedLevels[5].score = .9f;
 		_TEMP_Progress.progress.gold.Give(25);
 		_events.Clear();
 		Social.Login();
@@ -84,6 +86,9 @@ public class J07_CloudSyncTests : SocialTest
 		Assert.Equal(keepLocal ? 75 : 10, _TEMP_Progress.progress.gold.amount);
 		Assert.Equal(keepLocal ? "0" : "4", Remote("currentLevel"));
 		Assert.Equal(keepLocal ? "75" : "10", Remote("gold_amount"));
+		// Either choice keeps the best score of both sides.
+		Assert.Equal(.9f, _TEMP_Progress.levelsDirectory.organizedLevels[5].score);
+		Assert.Equal("0.9", Remote("levelScore_5"));
 
 		// Resolved: the next run syncs without a conflict and keeps the choice.
 		Restart();
@@ -100,7 +105,8 @@ public class J07_CloudSyncTests : SocialTest
 	{
 		int levelChanges = 0;
 		_TEMP_Progress.progress.onCurrentLevelChanged += () => levelChanges++;
-		OtherDevice(4, 90);
+		OtherDevice(4, 90, .3f);
+		_TEMP_Progress.levelsDirectory.organizedLevels[5].score = .8f;
 		_TEMP_Progress.progress.gold.Give(25);
 		_events.Clear();
 		Social.Login();
@@ -109,6 +115,8 @@ public class J07_CloudSyncTests : SocialTest
 		Assert.Equal(4, _TEMP_Progress.progress.currentLevel);
 		Assert.Equal(90, _TEMP_Progress.progress.gold.amount);
 		Assert.Equal("90", Remote("gold_amount"));
+		Assert.Equal(.8f, _TEMP_Progress.levelsDirectory.organizedLevels[5].score);
+		Assert.Equal("0.8", Remote("levelScore_5"));
 
 		File.WriteAllText(RemotePath, "{");
 		_events.Clear();

@@ -230,10 +230,12 @@ public class J14_LevelMapTests : GameTest
 		Assert.True(ui.iapMenu.visible && screen.visible);
 		Assert.Equal("powerup", SZ3IAP.iapPath);
 		Assert.Equal(0, nuke.amount);
-		gold.Give(50);
+		gold.Give(130);
+		screen.Purchase();
+		// A second click while the offer hides buys nothing more.
 		screen.Purchase();
 		Assert.Equal(3, nuke.amount);
-		Assert.Equal(20, gold.amount);
+		Assert.Equal(100, gold.amount);
 		Assert.False(screen.visible);
 	}
 }

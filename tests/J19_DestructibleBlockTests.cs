@@ -54,6 +54,7 @@ public class J19_DestructibleBlockTests : GameTest
 		grid.Rewind();
 		Assert.All(grid.gridSpaces, o => Assert.Equal(O.Filled, o));
 		Assert.Same(centre.transform, piece.parent);
+		Assert.Equal(LevelItemSettings.settings.destructibleBlockPrefab.brokenBlockPieces[0].localScale, piece.localScale);
 		Assert.True(centre.blockCollider.activeSelf);
 		Assert.Same(centre, BlockAt(Vector3.zero));
 	}
