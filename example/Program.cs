@@ -36,9 +36,15 @@ static class Program
 			LevelManager level = Make<LevelManager>(null);
 			level.hud = Make<UIHud>(null);
 			level.hud.points = level.hud.gameObject.AddComponent<UIPointManager>();
+			level.hud.roulette = Roulette(level.hud);
+			level.hud.shots = Make<UIShotCounter>(level.hud);
+			level.hud.shots.bulletPrefab = new GameObject("bullet").transform;
+			level.hud.stars = StarDisplay(level.hud);
 			Live(level.hud);
 			Live(level);
 			Run(3f);
+			Console.WriteLine("HUD: " + level.hud.shots.transform.childCount + " shots shown, "
+				+ level.hud.roulette.itemParent.childCount + " roulette items, star bar at " + level.hud.stars.imageBar.fillAmount);
 		}
 		Console.WriteLine("== done");
 		return 0;
@@ -88,6 +94,36 @@ static class Program
 		info.loginButton = Go(info);
 		info.weaponImage = Make<Image>(info);
 		return Live(info);
+	}
+
+	static UIBonusRoulette Roulette(Component hud)
+	{
+		UIBonusRoulette r = Make<UIBonusRoulette>(hud);
+		UIBonusItem item = Make<UIBonusItem>(null);
+		item.text = Make<Text>(item);
+		item.count = Make<Text>(item);
+		r.itemPrefab = item;
+		r.itemParent = Make<RectTransform>(r).transform;
+		r.marker = Make<RectTransform>(r).transform;
+		return r;
+	}
+
+	static UIStarDisplay StarDisplay(Component hud)
+	{
+		UIStarDisplay display = Make<UIStarDisplay>(hud);
+		display.imageBar = Make<Image>(display);
+		UIStar[] stars = new UIStar[3];
+		for (int i = 0; i < stars.Length; i++)
+		{
+			stars[i] = Make<UIStar>(display);
+			stars[i].inactiveIcon = Go(stars[i]);
+			stars[i].activeIcon = Go(stars[i]);
+			stars[i].unlockEffect = Make<RectTransform>(stars[i]);
+		}
+		display.star_0 = stars[0];
+		display.star_1 = stars[1];
+		display.star_2 = stars[2];
+		return display;
 	}
 
 	static UIPersistentElements PersistentElements()

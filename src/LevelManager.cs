@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Holds the level being played: its grid, goals, path, shots and bonus roulette. The level's
-/// platforms and walls are its children.
+/// platforms and walls are its children. Saves the progress and energy when the game is paused or
+/// quit, as the menu does.
 /// </summary>
 public class LevelManager : MonoBehaviour
 {
@@ -71,6 +72,14 @@ public class LevelManager : MonoBehaviour
 
 		AddShots(level.shots);
 		Debug.Log("Shots: " + shotsRemaining);
+		if (hud.shots)
+			hud.shots.Initialize(shotsRemaining);
+
+		StarSettings stars = items.defaultStarSettings;
+		if (hud.stars)
+			hud.stars.Initialize(stars.starPoints0, stars.starPoints1, stars.starPoints2);
+		hud.points.Initialize(this);
+		Debug.Log("Stars at " + stars.starPoints0 + ", " + stars.starPoints1 + ", " + stars.starPoints2 + " points");
 
 		bonusSettings = items.defaultBonusSettings;
 		if (hud.roulette)
@@ -108,6 +117,17 @@ public class LevelManager : MonoBehaviour
 	{
 		Explosion.FreeParticle();
 		Flame.FreeAssets();
+	}
+
+	protected void OnApplicationPause(bool paused)
+	{
+		if (paused)
+			_TEMP_Progress.Save();
+	}
+
+	protected void OnApplicationQuit()
+	{
+		_TEMP_Progress.Save();
 	}
 
 	public void AddShots(int count)

@@ -55,8 +55,7 @@ public class Menu : MonoBehaviour
 
 	protected void Save()
 	{
-		_TEMP_Progress.energy.Save();
-		_TEMP_Progress.progress.Save();
+		_TEMP_Progress.Save();
 		SZ3Facebook.Save();
 	}
 

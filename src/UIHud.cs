@@ -7,4 +7,6 @@ public class UIHud : MonoBehaviour
 {
 	public UIPointManager points;
 	public UIBonusRoulette roulette;
+	public UIShotCounter shots;
+	public UIStarDisplay stars;
 }

@@ -11,6 +11,13 @@ public class UIPointManager : MonoBehaviour
 
 	public List<Zombie> targetedZombies = new List<Zombie>();
 
+	protected LevelManager _manager;
+
+	public void Initialize(LevelManager m)
+	{
+		_manager = m;
+	}
+
 	public void TargetGoalItem(LevelGoalItem item)
 	{
 		targetedItem = item;
@@ -24,11 +31,14 @@ public class UIPointManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Credits count points to the goal; worldPos is where they were won.
+	/// Credits count points to the goal and moves the level's star bar; worldPos is where they were
+	/// won.
 	/// </summary>
 	public void AddPoints(ZombieGoal goal, int count, Vector3 worldPos)
 	{
 		goal.count += count;
+		if (_manager != null && _manager.hud.stars)
+			_manager.hud.stars.UpdatePoints(_manager.zombieGoals);
 	}
 
 	void LateUpdate()

@@ -43,6 +43,15 @@ public static class _TEMP_Progress
 		_file.SetInt(lastSeenCurrentLevelKey, _progress.currentLevel);
 	}
 
+	/// <summary>
+	/// Writes the energy and progress, as both scenes do when the game is paused or quit.
+	/// </summary>
+	public static void Save()
+	{
+		energy.Save();
+		progress.Save();
+	}
+
 	private static void Load()
 	{
 		// The directory is set first, so the progress can read it while it loads.

@@ -56,6 +56,14 @@ public class J02_StartTests : GameTest
 		m.hud.roulette = new GameObject("roulette").AddComponent<UIBonusRoulette>();
 		m.hud.roulette.itemPrefab = new GameObject("item").AddComponent<UIBonusItem>();
 		m.hud.roulette.itemParent = new GameObject("items").transform;
+		m.hud.shots = new GameObject("shots").AddComponent<UIShotCounter>();
+		m.hud.shots.bulletPrefab = new GameObject("bullet").transform;
+		UIStarDisplay stars = Ui.Make<UIStarDisplay>();
+		stars.imageBar = Ui.Make<Image>(stars);
+		stars.star_0 = J27_HudTests.Star(stars);
+		stars.star_1 = J27_HudTests.Star(stars);
+		stars.star_2 = J27_HudTests.Star(stars);
+		m.hud.stars = Ui.Live(stars);
 		Frames(1);
 
 		Assert.Equal(110, m.grid.width);
@@ -70,6 +78,12 @@ public class J02_StartTests : GameTest
 		Assert.Equal(8, m.shotsRemaining);
 		Assert.Same(LevelItemSettings.settings.defaultBonusSettings, m.bonusSettings);
 		Assert.Equal(4, m.hud.roulette.itemParent.childCount);
+		Assert.Equal(8, m.hud.shots.transform.childCount);
+
+		// A bonus of 2 points for all zombies: a fifth of the way to the first star at 10.
+		m.bonusSettings.items[1].item.GetData(m).Select(m, Vector3.zero);
+		Frames(30);
+		Assert.Equal(0.2f * 0.33f, stars.imageBar.fillAmount, 3);
 
 		// Level 1 asks for 12 zombies over 5 segments: 2 in the first, on its spawn cells.
 		Assert.Equal(55, m.spawnManager.settings.width);

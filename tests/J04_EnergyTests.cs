@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -25,6 +26,19 @@ public class J04_EnergyTests : GameTest
 		Restart();
 		_TEMP_Progress.energy.Update();
 		Assert.True(_TEMP_Progress.energy.energyFull);
+
+		// A refill bought with gold in the game scene is kept when the game is paused there.
+		_TEMP_Progress.energy.Use();
+		_TEMP_Progress.progress.UseRefill();
+		Application.LoadLevel("game");
+		new GameObject("level").AddComponent<LevelManager>();
+		UIEnergyPopup popup = Popup();
+		popup.Show("level_info_game");
+		popup.Purchase();
+		EngineHost.Pause(true);
+		Restart();
+		Assert.True(_TEMP_Progress.energy.energyFull);
+		Assert.Equal(50 - _TEMP_Progress.energyRefillCost, _TEMP_Progress.progress.gold.amount);
 	}
 
 	[Fact]

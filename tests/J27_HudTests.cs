@@ -10,7 +10,7 @@ public class J27_HudTests : GameTest
 		public Sprite largeSprite { get; set; }
 	}
 
-	static UIStar Star(Component parent)
+	internal static UIStar Star(Component parent)
 	{
 		UIStar star = Ui.Make<UIStar>(parent);
 		star.inactiveIcon = Ui.Go(star);
