@@ -2,9 +2,9 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// Holds the level being played: its grid, goals, path, shots and bonus roulette. The level's
-/// platforms and walls are its children. Saves the progress and energy when the game is paused or
-/// quit, as the menu does.
+/// Holds the level being played: its grid, goals, path, character, shots and bonus roulette. The
+/// level's platforms and walls are its children. Saves the progress and energy when the game is
+/// paused or quit, as the menu does.
 /// </summary>
 public class LevelManager : MonoBehaviour
 {
@@ -63,6 +63,9 @@ public class LevelManager : MonoBehaviour
 			Debug.Log("Goal: " + zombieGoals[i].target + " " + zombieGoals[i].settings.displayName);
 
 		Debug.Log("Path: " + pathPoints.Length + " points");
+		// The character's feet stand 1 below the first path point, as CharacterMover places them.
+		Character character = (Character)Instantiate(items.defaultCharacter, pathPoints[0].movePoints[0].position + new Vector3(0f, -1f, 0f), Quaternion.identity);
+		Debug.Log("Character at " + character.transform.position);
 		levelGoals = level.CreateItemGoals();
 		for (int i = 0; i < levelGoals.Length; ++i)
 		{

@@ -74,6 +74,7 @@ public class J02_StartTests : GameTest
 		Assert.Equal("Zombie", m.zombieGoals.Single().settings.displayName);
 		Assert.Equal(6, m.zombieGoals[0].remaining);
 		Assert.Equal(3, m.pathPoints.Length);
+		Assert.Equal(m.pathPoints[0].movePoints[0].position - new Vector3(0f, 1f, 0f), UnityEngine.Object.FindObjectsOfType<CharacterMover>().Single().transform.position);
 		Assert.Equal(1, m.levelGoals.Single().count);
 		Assert.Equal(8, m.shotsRemaining);
 		Assert.Same(LevelItemSettings.settings.defaultBonusSettings, m.bonusSettings);

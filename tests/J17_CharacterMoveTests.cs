@@ -1,48 +1,18 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 public class J17_CharacterMoveTests : GameTest
 {
-	// The character's run clips are assets outside the scripts: a run that moves 4 units a second.
-	class RunSegment : AnimationSegment
-	{
-		public override float length { get { return 0.5f; } }
-		public override float fallLength { get { return 0f; } }
-		public override float distance { get { return 2f; } }
-		public override Vector3 endPosition { get { return new Vector3(2f, 0f, 0f); } }
-		public override Vector3 UpdateAnimation(Animation anim, float time, float weight) { return new Vector3(4f * time, 0f, 0f); }
-		public override void SetFirstFrameWeight(Animation anim, float weight) { }
-		public override void SetLastFrameWeight(Animation anim, float weight) { }
-		public override void SetFrameWeight(Animation anim, float time, float weight) { }
-		public override void FinishUpdateAnimation(Animation anim) { }
-		public override float GetTimeToDistance(float d) { return d / 4f; }
-		public override Vector3 PositionAtDistance(float d) { return new Vector3(d, 0f, 0f); }
-		public override float FallLengthAtTime(float time) { return 0f; }
-		public override float GetDepth(float time) { return 0f; }
-		public override bool CheckEvent(float previousTime, float currentTime) { return false; }
-		public override void SampleData(Animation anim, Transform leftFoot, Transform rightFoot, float increment) { }
-	}
-
 	static SelectedPlayerPathMovePoint Point(PlayerPointType type, float x, float y)
 	{
 		return new SelectedPlayerPathMovePoint { type = type, position = new Vector3(x, y, 0f) };
 	}
 
+	// The level's character, with the project's movesets.
 	static CharacterMover Mover()
 	{
-		GameObject go = new GameObject("player");
-		Animation anim = go.AddComponent<Animation>();
-		anim.clips = new[] {
-			new AnimationClip { name = "Falcon Punch", length = 0.4f }, new AnimationClip { name = "Uppercut", length = 0.4f },
-			new AnimationClip { name = "Idle", length = 1f }, new AnimationClip { name = "Stop", length = 0.3f }
-		};
-		CharacterMover m = go.AddComponent<CharacterMover>();
-		m.anim = anim;
-		AnimationSegmentStatic stop = new AnimationSegmentStatic { animationName = "Stop" };
-		stop.Sample(anim, null, null, 0f);
-		AnimationSegment[] none = new AnimationSegment[0];
-		m.runToStop = new CharacterMoveset { intros = none, exits = new AnimationSegment[] { stop }, loop = new RunSegment() };
-		m.poleSlide = new CharacterMoveset { intros = none, exits = none, loop = stop };
+		CharacterMover m = Object.Instantiate(LevelItemSettings.settings.defaultCharacter).GetComponent<CharacterMover>();
 		Frames(1);
 		return m;
 	}
@@ -58,20 +28,38 @@ public class J17_CharacterMoveTests : GameTest
 	}
 
 	[Fact]
-	public void J17_RunLandsOnTargetInTheComputedTimeAndPunchesTheZombieOnTheWay()
+	public void J17_EachMoveRunsEveryFrameAndLandsOnItsTargetInTheComputedTimeAndPunchesTheZombieOnTheWay()
 	{
 		CharacterMover mover = Mover();
 		Zombie zombie = (Zombie)Object.Instantiate(Resources.Load<Zombie>("Zombies/Zombie"), new Vector3(5f, 0.5f, 0f), Quaternion.identity);
-		bool done = false;
-		// 8 units: four run cycles of 0.5 s and the 0.3 s stop, played 1.5 times as fast.
-		float time = mover.Move(new[] { Point(PlayerPointType.RUN, 0f, 1f), Point(PlayerPointType.STOP, 8f, 1f) }, () => done = true, null);
-		Assert.Equal(2.3f / 1.5f, time, 3);
-		Frames(10);
-		Assert.Equal(PlayerPointType.RUN, mover.currentPointType);
-		Assert.True(mover.transform.position.x > 0f);
-
-		Assert.InRange(RunUntilDone(ref done) + 10f / 30f, time, time + 0.15f);
-		Assert.Equal(new Vector3(8f, 0f, 0f), mover.transform.position);
+		SelectedPlayerPathMovePoint[] path = {
+			Point(PlayerPointType.RUN, 0f, 1f), Point(PlayerPointType.CLIMB, 6f, 1f), Point(PlayerPointType.RUN, 6f, 6f),
+			Point(PlayerPointType.SLIDE, 10f, 6f), Point(PlayerPointType.RUN, 10f, 2f), Point(PlayerPointType.FALL, 14f, 2f),
+			Point(PlayerPointType.STOP, 14f, -2f)
+		};
+		// Played 1.5 times as fast: runs of 0.5 s cycles over 2 units, ending in the 0.3 s stop over 0.6 or the
+		// 0.4 s jump over 1.2; five 0.8 s ladder rungs; drops of 4 as long as a free fall, sqrt(4 / 4.905) s.
+		float[] expected = { 5.4f / 4f + 0.3f, 4f, 3.4f / 4f + 0.3f, 0.903f, 2.8f / 4f + 0.4f, 0.903f };
+		for (int i = 0; i + 1 < path.Length; i++)
+		{
+			bool done = false;
+			float time = mover.Move(new[] { path[i], path[i + 1] }, () => done = true, null);
+			Assert.Equal(expected[i] / 1.5f, time, 2);
+			List<Vector3> trail = new List<Vector3> { mover.transform.position };
+			float start = Time.time;
+			for (int f = 0; f < 300 && !done; f++)
+			{
+				Frames(1);
+				trail.Add(mover.transform.position);
+			}
+			// Every frame moves the character, but the one whose time runs past the end before it is set on the target.
+			for (int k = 1; k < trail.Count - 2; k++)
+			{
+				Assert.NotEqual(trail[k - 1], trail[k]);
+			}
+			Assert.InRange(Time.time - start, time, time + 0.15f);
+			Assert.Equal(path[i + 1].position - new Vector3(0f, 1f, 0f), mover.transform.position);
+		}
 		Assert.True(zombie.dead);
 	}
 
@@ -79,7 +67,6 @@ public class J17_CharacterMoveTests : GameTest
 	public void SlidesPlayTheirSoundByLengthAndReverseGoesBackToTheStart()
 	{
 		CharacterMover mover = Mover();
-		mover.character = Object.Instantiate(Resources.Load<Character>("Gameplay/Character"));
 		SelectedPlayerPathMovePoint[] slide = { Point(PlayerPointType.SLIDE, 0f, 10f), Point(PlayerPointType.STOP, 0f, 1f) };
 		bool done = false;
 		// A 9 unit drop takes as long as a free fall: sqrt(9 / 4.905) = 1.355 s, over 1 s, so the long sound.
