@@ -1,17 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays a named clip that moves the character: over each cycle it travels evenly to endPosition,
-/// falls for fallLength seconds from the fall start on, and fires the clip's event once. What the
-/// clip travels, falls and fires is sampled into the asset by SampleData.
+/// Plays a named clip as AnimationSegmentStatic does, and moves the character: over each cycle it
+/// travels evenly to endPosition, falls for fallLength seconds from the fall start on, and fires the
+/// clip's event once. What the clip travels, falls and fires is sampled into the asset by SampleData.
 /// </summary>
-public class AnimationSegmentDynamic : AnimationSegment
+public class AnimationSegmentDynamic : AnimationSegmentStatic
 {
-    public string animationName;
-    public float depth;
-
-	[SerializeField, HideInInspector]
-    protected float _length;
 	[SerializeField, HideInInspector]
     protected float _distance;
 	[SerializeField, HideInInspector]
@@ -22,53 +17,23 @@ public class AnimationSegmentDynamic : AnimationSegment
     protected float _fallLength;
 	[SerializeField, HideInInspector]
     protected float _eventTime = -1f;
-	public override float length { get { return _length; } }
 	public override float fallLength { get { return _fallLength; } }
 	public override float distance { get { return _distance; } }
 	public override Vector3 endPosition { get { return _endPosition; } }
 
     public override Vector3 UpdateAnimation(Animation anim, float time, float weight)
     {
-		// As in AnimationSegmentStatic, nothing is played until SampleData has set the length.
+		// The clip plays as a static segment's does, and not at all until SampleData has set the
+		// length.
+		base.UpdateAnimation(anim, time, weight);
 		if(_length == 0f)
         {
             return Vector3.zero;
         }
 
-        SetFrameWeight(anim, time, weight);
-
         // Times past the end count whole cycles on, so 1.25 with a length of 0.5 is two and a half
         // times endPosition.
         return _endPosition * (time / _length);
-    }
-
-    public override void SetFirstFrameWeight(Animation anim, float weight)
-    {
-        SetFrameWeight(anim, 0f, weight);
-    }
-
-    public override void SetLastFrameWeight(Animation anim, float weight)
-    {
-        SetFrameWeight(anim, _length, weight);
-    }
-
-    public override void SetFrameWeight(Animation anim, float time, float weight)
-    {
-		AnimationState state = anim[animationName];
-
-        // Wraps the time into [0, length), negative times included, so -0.5 with a length of 2
-        // plays at 1.5.
-        int cycles = Mathf.FloorToInt(time / _length);
-        float normalizedTime = time - cycles * _length;
-
-        state.enabled = true;
-        state.time = normalizedTime;
-        state.weight = weight;
-    }
-
-    public override void FinishUpdateAnimation(Animation anim)
-    {
-		anim[animationName].enabled = false;
     }
 
     public override float GetTimeToDistance(float d)
@@ -105,11 +70,6 @@ public class AnimationSegmentDynamic : AnimationSegment
         return cycles * _fallLength + Mathf.Clamp(normalizedTime - _fallStart, 0f, _fallLength);
     }
 
-    public override float GetDepth(float time)
-    {
-        return depth;
-    }
-
     public override bool CheckEvent(float previousTime, float currentTime)
     {
 		if(_eventTime < 0f || _length == 0f)
@@ -124,14 +84,14 @@ public class AnimationSegmentDynamic : AnimationSegment
 
     public override void SampleData(Animation anim, Transform leftFoot, Transform rightFoot, float increment)
     {
+        // The length comes from the clip as for a static segment; a missing clip leaves the old data.
+        base.SampleData(anim, leftFoot, rightFoot, increment);
         AnimationClip clip = anim.GetClip(animationName);
         if(clip == null)
         {
-            Debug.LogWarning("no clip attached: " + animationName);
             return;
         }
 
-        _length = clip.length;
         _eventTime = clip.events.Length > 0 ? clip.events[0].time : -1f;
 
         // The clip plays in place at the character's feet: the lower foot stands on the ground, so
