@@ -32,7 +32,7 @@ public class CharacterAnimationWeapon : CharacterAnimation {
 	private void OnAnimatorIK(int layer) {
 		weapon.UpdateIK();
 		animator.SetLookAtPosition(_targetLookPoint);
-		animator.SetLookAtWeight(_targetLookValue);
+		animator.SetLookAtWeight(_lookWeight);
 	}
 
 	private void LateUpdate() {

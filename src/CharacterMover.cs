@@ -116,7 +116,7 @@ public class CharacterMover : MonoBehaviour
 			float multiplier = speed;
 			if (t < 0.2f) {
 				// In the first 0.2 seconds the speed factor rises from 0.8 toward 1.
-				multiplier *= Mathf.Lerp(0.8f, 1f, (0.2f - t) / 0.2f);
+				multiplier *= Mathf.Lerp(0.8f, 1f, t / 0.2f);
 			}
 			float deltaTime = Time.deltaTime * multiplier;
 			t += (reverse ? -deltaTime : deltaTime);
