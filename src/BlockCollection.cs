@@ -49,7 +49,12 @@ public class BlockCollection : ScriptableObject
     {
         string[] names = System.Enum.GetNames(typeof(GridSpaceOrientation));
 
-        // Creates one slot per enum name, but the slots stay null until they are assigned.
+        // Creates one slot per enum name, each with an empty set of blocks until meshes are assigned.
         orientations = new BlockOrientation[names.Length];
+        for(int i = 0; i < names.Length; i++)
+        {
+            orientations[i] = new BlockOrientation();
+            orientations[i].blocks = new Mesh[0];
+        }
     }
 }

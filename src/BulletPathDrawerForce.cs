@@ -157,6 +157,14 @@ public class BulletPathDrawerForce : BulletPathDrawer
 			lastDist = sectionCast;
 		}
 
+		// An arc that hits nothing hands on its end point and its velocity there (t = 200 * 0.05),
+		// so the next arc goes on from where this one stopped.
+		if(move.hit.collider == null)
+		{
+			pos = move.end;
+			force = new Vector3(force.x + _acceleration.x * 10f, force.y + _acceleration.y * 10f, 0f);
+		}
+
 		_arcs[ind].ApplySegmentChanges(usedSegs);
 		return move;
 	}

@@ -282,11 +282,12 @@ public class CharacterMove {
 				outPos.z = _moveset.loop.GetDepth(scaledTarget);
 			} else {
 				// With an END anchor the animation time is counted back from the loop's end, so a
-				// partial cycle plays first and the loop ends on a whole cycle.
+				// partial cycle plays first and the loop ends on a whole cycle. loopDist already counts
+				// scaled time, and the clip's travel is divided by the scale as for a START anchor.
 				float loopDist = ((_loopLength - target) * _loopScale) / _moveset.loop.length;
 				float loopTrunc = Mathf.Floor(loopDist);
-				scaledTarget = (_moveset.loop.length - ((loopDist - loopTrunc) * _moveset.loop.length)) * _loopScale;
-				Vector3 loopOffset = _loopPosition - _moveset.loop.PositionAtDistance(loopTrunc * _moveset.loop.distance);
+				scaledTarget = _moveset.loop.length - ((loopDist - loopTrunc) * _moveset.loop.length);
+				Vector3 loopOffset = _loopPosition - _moveset.loop.PositionAtDistance(loopTrunc * _moveset.loop.distance) / _loopScale;
 				loopOffset = loopOffset - (_moveset.loop.endPosition - _moveset.loop.UpdateAnimation(anim, scaledTarget, weight)) / _loopScale;
 				outPos = outPos + loopOffset;
 				outPos.z = _moveset.loop.GetDepth(scaledTarget);

@@ -79,12 +79,13 @@ public class CharacterWeapon : MonoBehaviour {
 		float normedWeight = anchors[0].weightValue / sumWeight;
 		
 		for( int i=1; i<anchors.Length; i++ ) {
-			// Example with three anchors of weight 1: step 1 gives 0.33/1 and lerp 1/1.33 = 0.75;
-			// step 2 gives 0.67/2 and lerp 0.75, the same weight a third anchor needs.
-			float divNormWeight = normedWeight/i;
+			// Example with three anchors of weight 1: step 1 gives weight 1 blended so far and lerp
+			// 1/2; step 2 gives 2 and lerp 1/3, so each anchor ends with a third.
+			float divNormWeight = normedWeight*sumWeight;
 
-			// If every anchor weight is zero, sumWeight is zero and this division yields NaN.
-			float normedLerp = anchors[i].weightValue / (divNormWeight + anchors[i].weightValue);
+			// An anchor of zero weight adds nothing, so when every weight is zero the first anchor's
+			// pose is kept rather than NaN.
+			float normedLerp = anchors[i].weightValue > 0f ? anchors[i].weightValue / (divNormWeight + anchors[i].weightValue) : 0f;
 			
 			ikPosition = Vector3.Lerp( ikPosition, anchors[i].weaponPosition, normedLerp );
 			ikRotation = Quaternion.Lerp( ikRotation, anchors[i].weaponRotation, normedLerp );

@@ -74,9 +74,13 @@ public class HangingDecoration : Decoration {
       if (cWidth >= neededWidth) {
         staticAreas.Add(new GridArea(new GridPoint(grid.width - cWidth - 1, h), cWidth, neededHeight));
       }
+      if (cBelowWidth >= neededWidth) {
+        belowAreas.Add(new GridArea(new GridPoint(grid.width - cBelowWidth - 1, h), cBelowWidth, 1));
+      }
     }
 
-    int maxWidth = Mathf.FloorToInt(maxWI*1f);
+    // At least one cell, so sprites all narrower than a unit still split the areas cell by cell.
+    int maxWidth = Mathf.Max(Mathf.FloorToInt(maxWI*1f), 1);
     SplitAreas(staticAreas, maxWidth);
 
     Transform hangingsParent = new GameObject("hangings").transform;

@@ -21,7 +21,8 @@ public class LevelGoalPuppySettings : LevelGoalSettings {
 
     for (int i = 0; i < m.pathPoints.Length; i++) {
       List<SpawnSegment> segs = new List<SpawnSegment>(m.pathPoints[i].movePoints.Length);
-      for (int k = 0; k < m.pathPoints[i].movePoints.Length; k++) {
+      // A static last point has no run after it, so it is never a segment's start.
+      for (int k = 0; k < m.pathPoints[i].movePoints.Length - 1; k++) {
         if (m.pathPoints[i].movePoints[k].type != PathMovePoint.PathMovePointType.Static) {
           continue;
         }

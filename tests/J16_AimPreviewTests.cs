@@ -127,4 +127,14 @@ public class J16_AimPreviewTests : GameTest
 		Assert.True(offPath);
 		Assert.Same(puppy.GetComponent<Collider>(), h.collider);
 	}
+
+	[Fact]
+	public void AnArcIntoOpenSpaceHandsOnItsEndAndVelocity()
+	{
+		BulletPathDrawer path = Settings(1, 0).GetPathDrawer(new GameObject("gun").transform, NewBullet(), new GameObject("points").AddComponent<UIPointManager>());
+		path.Draw(Vector3.zero, new Vector3(10f, 0f, 0f));
+		// 200 steps of 0.05: at t = 10 the arc is at (100, -100), falling at 20.
+		Assert.Equal(new Vector3(100f, -100f, 0f), path.points[1].start);
+		Assert.Equal(-20f, path.points[1].velocity.y, 3);
+	}
 }

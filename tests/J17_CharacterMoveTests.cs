@@ -81,4 +81,14 @@ public class J17_CharacterMoveTests : GameTest
 		Assert.True(done);
 		Assert.Equal(new Vector3(0f, 9f, 0f), mover.transform.position);
 	}
+
+	[Fact]
+	public void EndAnchoredLoopAtAnotherSpeedKeepsAnEvenPace()
+	{
+		// 5.2 units of 2 unit, 0.5 s run cycles: 2.6 cycles played as 3, at 1.5 / 1.3 the speed.
+		CharacterMoveset set = new CharacterMoveset { intros = new AnimationSegment[0], exits = new AnimationSegment[0], loop = Resources.Load<AnimationSegment>("Animations/Run"),
+			loopAnchor = CharacterMovesetLoopAnchor.END, minimumLoopSpeedScale = 0.5f, maximumLoopSpeedScale = 2f };
+		CharacterMove move = set.GetMove(Vector3.zero, new Vector3(5.2f, 0f, 0f), 5.2f, 0f, PlayerPointType.RUN);
+		Assert.Equal(2.6f, move.Update(Mover().anim, move.length / 2f, 0f, 1f, null).x, 3);
+	}
 }

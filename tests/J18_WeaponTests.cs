@@ -111,4 +111,22 @@ public class J18_WeaponTests : GameTest
 		Frames(1);
 		Assert.Empty(Shells());
 	}
+
+	[Fact]
+	public void EqualAnchorWeightsBlendHalfWayAndZeroWeightsKeepTheFirstAnchor()
+	{
+		CharacterAnimationWeapon c = Character();
+		CharacterWeapon weapon = c.weapon;
+		WeaponAnchor second = new WeaponAnchor { goal = AvatarIKGoal.LeftHand, weightValue = 1f, joint = Child("left hand", c.transform), anchor = Child("fore grip", weapon.transform) };
+		second.Initialize(c.animator, weapon.transform);
+		second.joint.position = new Vector3(4f, 0f, 0f);
+		weapon.anchors = new[] { weapon.anchors[0], second };
+		Frames(8);
+		Assert.Equal(new Vector3(2f, 0f, 0f), weapon.transform.position);
+
+		weapon.anchors[0].weightValue = 0f;
+		second.weightValue = 0f;
+		Frames(1);
+		Assert.Equal(Vector3.zero, weapon.transform.position);
+	}
 }

@@ -94,4 +94,12 @@ public class J19_DestructibleBlockTests : GameTest
 		Assert.Equal(O.Bottom_Right_Angled, At(g, 4, 1));
 		Assert.Equal(O.Filled, At(g, 3, 2));
 	}
+
+	[Fact]
+	public void CreatedOrientationsHoldAnEmptySetEach()
+	{
+		BlockCollection c = new BlockCollection();
+		c.CreateOrientations();
+		Assert.Null(c[O.Bottom_Right_Angled_Horizontal].randomBlock);
+	}
 }

@@ -73,4 +73,15 @@ public class J23_DecorationTests : GameTest
 		Assert.All(hung, t => Assert.Equal(2f, t.position.y));
 		Assert.All(hung, t => Assert.Equal(t.position.x < 0f ? -1f : 1f, t.localScale.x));
 	}
+
+	[Fact]
+	public void HangingsOfSpritesNarrowerThanAUnitTakeACellEach()
+	{
+		// 8 by 8 with a ceiling on row 6 and air above it.
+		LevelManager m = new GameObject("level").AddComponent<LevelManager>();
+		m.grid = Filled(8, 8, (x, y) => y == 6);
+		m.spawnManager = new LevelSpawnManager { settings = LevelBaseSettings.LoadSettings("Default") };
+		new HangingDecoration { items = new[] { new HangingDecorationItem { sprite = new Sprite { rect = new Rect(0, 0, 50, 50) } } } }.CreateData(m);
+		Assert.Equal(7, Named("hanging_decoration").Length);
+	}
 }

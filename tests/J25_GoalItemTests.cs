@@ -60,4 +60,14 @@ public class J25_GoalItemTests : GameTest
 		Assert.Equal(1, goal.count);
 		Assert.False(puppy.gameObject.activeSelf);
 	}
+
+	[Fact]
+	public void APathEndingOnAStaticPointSpawnsOnItsRunsBefore()
+	{
+		LevelManager m = new GameObject("level").AddComponent<LevelManager>();
+		m.pathPoints = new[] { Path(T.Static, new Vector3(0f, 1f, 0f), T.Stop, new Vector3(20f, 1f, 0f), T.Static, new Vector3(20f, 1f, 0f)) };
+		LevelGoal goal = new LevelGoal(LevelGoalSettings.LoadSettings("Puppy"), 1);
+		goal.SpawnItems(m);
+		Assert.InRange(goal.items[0].transform.position.x, 4f, 16f);
+	}
 }
