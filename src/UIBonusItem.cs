@@ -24,13 +24,12 @@ public class UIBonusItem : MonoBehaviour
 
     public void PlaceMarker(Transform marker)
     {
-        // Uses the world position plus the raw offset, not the transformed point stored in
-        // SetData, so rotation and scale of the item are ignored.
-        marker.position = transform.position + markerPosition;
+        // The offset is in the item's space, so rotation and scale of the item apply.
+        marker.position = transform.TransformPoint(markerPosition);
     }
 
     public void Select(LevelManager m)
     {
-        _data.Select(m, (transform.position + markerPosition));
+        _data.Select(m, transform.TransformPoint(markerPosition));
     }
 }

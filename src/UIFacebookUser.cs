@@ -36,6 +36,14 @@ public class UIFacebookUser : MonoBehaviour
         }
     }
 
+    protected void OnDestroy()
+    {
+        if (_user != null)
+        {
+            _user.onRefresh -= Refresh;
+        }
+    }
+
     protected void Refresh()
     {
         // A null user clears the picture and name.

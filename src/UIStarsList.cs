@@ -39,8 +39,8 @@ public class UIStarsList : UIList<SZ3UserInfo>
 
 	protected int CompareUsers(SZ3UserInfo user0, SZ3UserInfo user1)
 	{
-		// Descending stars; ties return 1, never 0.
+		// Descending stars; ties return 0.
 		if(user0 == null || user1 == null) return 0;
-		else return (user0.stars > user1.stars) ? -1 : 1;
+		else return user1.stars.CompareTo(user0.stars);
 	}
 }

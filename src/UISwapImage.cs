@@ -39,7 +39,7 @@ public class UISwapImage : MonoBehaviour
 
 	public void UnloadImage()
 	{
-		if(_image.sprite == null || !spriteLoaded) return;
+		if((_image.sprite == null && _spriteLoadRequest == null) || !spriteLoaded) return;
 
 		spriteLoaded = false;
 		// While a load is still running, clearing the flag tells the coroutine to discard the

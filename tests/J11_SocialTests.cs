@@ -94,6 +94,21 @@ public class J11_SocialTests : SocialTest
 	}
 
 	[Fact]
+	public void ADestroyedUserViewIsNoLongerRedrawn()
+	{
+		SZ3FacebookUser user = new SZ3FacebookUser(new Dictionary<string, object> { { "first_name", "Bob" } });
+		UIFacebookUser view = Social.Ui<UIFacebookUser>();
+		view.userImage = Social.Ui<UnityEngine.UI.Image>();
+		view.userName = Social.Ui<UnityEngine.UI.Text>();
+		view.user = user;
+		Assert.Equal("Bob", view.userName.text);
+		UnityEngine.Object.Destroy(view.gameObject);
+		Frames(1);
+		user.Refresh(new Dictionary<string, object> { { "first_name", "Rob" } });
+		Assert.Equal("Bob", view.userName.text);
+	}
+
+	[Fact]
 	public void LoginWithoutGraphFailsOnceAndTheButtonComesBack()
 	{
 		Social.Start(false);

@@ -55,6 +55,18 @@ public class J12_FriendLeaderboardTests : SocialTest
 	}
 
 	[Fact]
+	public void FriendsWithEqualStarsKeepTheirOrder()
+	{
+		Social.Start();
+		UIStarsList stars = List<UIStarsList, UIStarListElement>();
+		Frames(1);
+		Social.Login();
+		SZ3Friends.friends.Add(new SZ3UserInfo(SZ3Facebook.facebookFriends[2], SZ3Friends.friends[0], 4));
+		stars.Refresh();
+		Assert.Equal(new[] { "1. Bob 4", "2. Di 4", "3. Cy 2" }, Rows<UIStarListElement>(stars, e => e.stars.text));
+	}
+
+	[Fact]
 	public void OwnRecordTakesTheBestOfBothAndIsStoredBackAndLogoutEmptiesTheBoards()
 	{
 		LevelInfo[] levels = _TEMP_Progress.levelsDirectory.levels;

@@ -68,6 +68,17 @@ public class J15_BonusRouletteTests : GameTest
 	}
 
 	[Fact]
+	public void MarkerSitsAtTheItemsOffsetUnderAScaledCanvas()
+	{
+		UIBonusRoulette r = Roulette();
+		r.itemParent.localScale = new Vector3(2f, 2f, 1f);
+		r.Initialize(Level(3, Goal(5)));
+		r.Show();
+		r.itemParent.GetComponentsInChildren<UIBonusItem>()[0].PlaceMarker(r.marker);
+		Assert.Equal(new Vector3(0f, 2f, 0f), r.marker.position);
+	}
+
+	[Fact]
 	public void ItemsFollowGoalsAndShotsLeft()
 	{
 		ZombieGoal met = Goal(2);
