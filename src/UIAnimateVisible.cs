@@ -58,7 +58,11 @@ public class UIAnimateVisible : MonoBehaviour
 
     public virtual void Reset()
     {
-        _animator.Play(defaultAnim);
+        // The editor also sends Reset, before Awake has found the Animator.
+        if (_animator != null)
+        {
+            _animator.Play(defaultAnim);
+        }
     }
 
     protected virtual void DoShow()

@@ -37,6 +37,7 @@ public class UIContinueScreen : TweenVisible
         {
             closeButton.gameObject.SetActive(false);
             cost.text = Language.Get("FREE");
+            icon.SetActive(false);
         }
 
         Show();
@@ -61,6 +62,7 @@ public class UIContinueScreen : TweenVisible
 
         // Clearing the item keeps a later Close from charging logic seeing it.
         _item = null;
+        _onClose = null;
         Action onPurchase = _onPurchase;
         _onPurchase = null;
         Hide(onPurchase);
@@ -71,7 +73,7 @@ public class UIContinueScreen : TweenVisible
         LootCrate dropCrate;
         // A lose crate can drop only when the player cannot afford the continue and reached over
         // 90% of the goal.
-        if (_item.GetTotalRefillCost(_usedContinues) > _TEMP_Progress.progress.gold.amount && _goalPercentage > .9f)
+        if (_item != null && _item.GetTotalRefillCost(_usedContinues) > _TEMP_Progress.progress.gold.amount && _goalPercentage > .9f)
         {
             dropCrate = LootCrateManager.DropLevelLoseCrate();
         }

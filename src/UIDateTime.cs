@@ -13,7 +13,7 @@ public class UIDateTime : MonoBehaviour
     public UIDateTimePrecision precision;
 
     protected StringBuilder _builder;
-    protected int _previousSeconds;
+    protected int _previousSeconds = -1;
     protected string _prefix;
 
     void Awake()

@@ -92,6 +92,7 @@ public class UIJumpScare : MonoBehaviour
 			_holdFrames--;
 			return;
 		}
+		flickerObject.SetActive(!flickerObject.activeSelf);
 		// While the flicker is on it stays for 20 to 59 calls; while off, 1 to 4 calls, so waits
 		// alternate between long and short.
 		if (flickerObject.activeSelf)

@@ -32,6 +32,7 @@ public class UIRewind : TweenVisible
 			// A free rewind hides the close button, so the player can only accept.
 			closeButton.gameObject.SetActive(false);
 			cost.text = Language.Get("FREE");
+			icon.SetActive(false);
 		}
 
 		Show();

@@ -62,11 +62,11 @@ public class UIScoreList : UIList<SZ3UserInfo>
 	}
 
 	/// <summary>
-	/// Sorts by descending score for the current level; equal scores return 1, never 0.
+	/// Sorts by descending score for the current level; equal scores return 0.
 	/// </summary>
 	protected int CompareUsers(SZ3UserInfo user0, SZ3UserInfo user1)
 	{
 		if(user0 == null || user1 == null) return 0;
-		else return (user0[level] > user1[level]) ? -1 : 1;
+		else return user1[level].CompareTo(user0[level]);
 	}
 }
