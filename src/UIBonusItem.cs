@@ -24,12 +24,13 @@ public class UIBonusItem : MonoBehaviour
 
     public void PlaceMarker(Transform marker)
     {
-        // The offset is in the item's space, so rotation and scale of the item apply.
-        marker.position = transform.TransformPoint(markerPosition);
+        // The point stored in SetData is the offset in the item's space, so rotation and scale of
+        // the item apply.
+        marker.position = _worldMarkerPosition;
     }
 
     public void Select(LevelManager m)
     {
-        _data.Select(m, transform.TransformPoint(markerPosition));
+        _data.Select(m, _worldMarkerPosition);
     }
 }
