@@ -86,8 +86,8 @@ public static class DailyLevelManager {
 		int lastStars = 0;
 
 		// Fills the slots from the lowest star count up: all unused levels with 0 stars first,
-		// then 1, and so on, choosing randomly within each tier.
-		while( levelIndex < dailyLevels.Length ) {
+		// then 1, and so on, choosing randomly within each tier, until the slots or the levels run out.
+		while( levelIndex < dailyLevels.Length && levelIndex < l.Length ) {
 			for( int i=0; i<l.Length; i++ ) {
 				if( System.Array.IndexOf<LevelInfo>(dailyLevels,l[i]) >= 0 ) {
 					continue;
@@ -114,9 +114,8 @@ public static class DailyLevelManager {
 		}
 
 		for( int i=0; i<dailyLevels.Length; i++ ) {
-			// Throws if there were fewer single levels than slots, because slots left null have no
-			// levelId.
-			_saveFile.SetInt( dailyLevelPrefixKey + i, dailyLevels[i].levelId );
+			// Slots left null, when there were fewer single levels than slots, are kept as missing.
+			_saveFile.SetInt( dailyLevelPrefixKey + i, dailyLevels[i] != null ? dailyLevels[i].levelId : -1 );
 		}
 
 		DateTime d = DateTime.Now;

@@ -43,6 +43,16 @@ public class J06_DailyLevelsTests : GameTest
 	}
 
 	[Fact]
+	public void FewerSingleLevelsThanSlotsFillWhatTheyCan()
+	{
+		LevelInfo[] two = _TEMP_Progress.levelsDirectory.singleLevels.Take(2).ToArray();
+		_TEMP_Progress.levelsDirectory.singleLevels = two;
+		Assert.True(System.Threading.Tasks.Task.Run(() => DailyLevelManager.RefreshDailyLevels(true)).Wait(5000));
+		Assert.Equal(two.Select(l => l.levelId).OrderBy(i => i), DailyLevelManager.dailyLevels.Take(2).Select(l => l.levelId).OrderBy(i => i));
+		Assert.Null(DailyLevelManager.dailyLevels[2]);
+	}
+
+	[Fact]
 	public void J06_MenuOpensTheDailyLevelsWithStarsAndCountdownAndPlayingOneLoadsIt()
 	{
 		Application.LoadLevel("menu");
