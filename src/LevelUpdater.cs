@@ -49,7 +49,7 @@ public class LevelUpdater
 
 	public static void UpdateLevelData(Action success, Action fail)
 	{
-		if(success != null)
+		if(success != null && !_initialized)
 		{
 			success();
 			return;
@@ -76,6 +76,7 @@ public class LevelUpdater
 			if(version != fileVersion)
 			{
 				Debug.LogWarning("Incorrect version");
+				OnLoadLevelDataFailed();
 				return;
 			}
 			

@@ -29,7 +29,7 @@ public class J02_StartTests : GameTest
 		string log = Ui.Log(() => { menu = StartMenu(); Ui.Persistent(); Ui.Step(3); });
 
 		Assert.Contains("startSession", log);
-		Assert.Contains("Level data updated", log);
+		Assert.DoesNotContain("Level data updated", log); // it waits for the server's file
 		Assert.True(GRInAppPurchase.itemsLoaded);
 		Assert.Equal("GOLD_4", SZ3IAP.gold[4].id);
 		Assert.True(GRAds.videoAvailable && Heyzap.HZInterstitialAd.isAvailable("StartUp"));

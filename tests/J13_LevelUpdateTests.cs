@@ -45,6 +45,15 @@ public class J13_LevelUpdateTests : GameTest
 	}
 
 	[Fact]
+	public void AnUpdateWithACallbackWaitsForTheDownload()
+	{
+		bool reported = false;
+		LevelUpdater.Initialize();
+		LevelUpdater.UpdateLevelData(() => reported = true, () => reported = true);
+		Assert.False(reported);
+	}
+
+	[Fact]
 	public void DownloadOfAnotherFileVersionIsIgnored()
 	{
 		LevelUpdater.Initialize();
