@@ -78,7 +78,7 @@ public class SZ3ConflictProgressData : SZ3ProgressData
             if(currentGateLevel < 0 || data.currentGateLevel < 0)
                 currentGateLevel = -1;
             else
-                currentGateLevel = -1;
+                currentGateLevel = UnityEngine.Mathf.Max(data.currentGateLevel, currentGateLevel);
         }
         
         if(up)

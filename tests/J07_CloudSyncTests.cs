@@ -100,6 +100,19 @@ public class J07_CloudSyncTests : SocialTest
 		Assert.Equal(keepLocal ? 75 : 10, _TEMP_Progress.progress.gold.amount);
 	}
 
+	class Gated : SZ3ConflictProgressData
+	{
+		public Gated(int gate) : base(new Dictionary<string, string>(), new List<Amazon.CognitoSync.SyncManager.SyncConflict>()) { currentGateLevel = gate; }
+	}
+
+	[Fact]
+	public void MergeAtTheSameLevelKeepsAGatePendingOnBothSides()
+	{
+		Gated merged = new Gated(1);
+		Assert.True(merged.Merge(new Gated(2)));
+		Assert.Equal(2, merged.currentGateLevel);
+	}
+
 	[Fact]
 	public void ProgressAheadOnOneSideMergesWithoutAskingAndABrokenRemoteFails()
 	{
