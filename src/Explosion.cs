@@ -46,7 +46,7 @@ public class Explosion
 
 			if (zc) {
 				// Zombies receive a tenth of the force passed in.
-				zc.KillExpolosion (position, radius, force*0.1f);
+				zc.KillExplosion (position, radius, force*0.1f);
 			}
 			else {
 				ExplosionActivationNode n = colliders [i].GetComponent<ExplosionActivationNode> ();

@@ -15,7 +15,7 @@ public class ZombieCollision : MonoBehaviour {
 	/// <summary>
 	/// Throws the zombie straight away from the centre of the explosion.
 	/// </summary>
-	public void KillExpolosion(Vector3 position, float radius, float force)
+	public void KillExplosion(Vector3 position, float radius, float force)
 	{
 		zombie.Kill(position, (zombie.transform.position - position).normalized * force);
 	}
