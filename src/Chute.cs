@@ -13,7 +13,7 @@ public class Chute : MonoBehaviour {
 	protected Transform _transform;
 	public Vector3 target {
 		// Point height units straight below the chute.
-		get{ return _transform.position + new Vector3( 0f, (float)-height, 0f ); }
+		get{ return _transform.position + new Vector3( 0f, -height, 0f ); }
 	}
 	
 	public void Create() {
@@ -43,7 +43,7 @@ public class Chute : MonoBehaviour {
 
 			s.parent = _transform;
 
-			s.localPosition = new Vector3( 0f, (float)-(i + 1) * 2, -7f );
+			s.localPosition = new Vector3( 0f, -(i + 1) * 2, -7f );
 		}
 
 	}

@@ -80,7 +80,7 @@ public class HangingDecoration : Decoration {
     }
 
     // At least one cell, so sprites all narrower than a unit still split the areas cell by cell.
-    int maxWidth = Mathf.Max(Mathf.FloorToInt(maxWI*1f), 1);
+    int maxWidth = Mathf.Max(Mathf.FloorToInt(maxWI), 1);
     SplitAreas(staticAreas, maxWidth);
 
     Transform hangingsParent = new GameObject("hangings").transform;

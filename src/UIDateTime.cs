@@ -35,20 +35,19 @@ public class UIDateTime : MonoBehaviour
             _builder.Append(_prefix);
         }
 
-        // Precision counts extra fields before seconds: 1 adds minutes, 2 hours, 3 days, e.g. 3
-        // gives "01:02:03:04".
-        int precision = (int)this.precision;
-        if (precision >= 3)
+        // Precision counts extra fields before seconds: MINUTES adds minutes, HOURS hours, DAYS
+        // days, e.g. DAYS gives "01:02:03:04".
+        if (precision >= UIDateTimePrecision.DAYS)
         {
             AddTime(dt.Day);
             _builder.Append(":");
         }
-        if (precision >= 2)
+        if (precision >= UIDateTimePrecision.HOURS)
         {
             AddTime(dt.Hour);
             _builder.Append(":");
         }
-        if (precision >= 1)
+        if (precision >= UIDateTimePrecision.MINUTES)
         {
             AddTime(dt.Minute);
             _builder.Append(":");
@@ -70,18 +69,17 @@ public class UIDateTime : MonoBehaviour
             _builder.Append(_prefix);
         }
 
-        int precision = (int)this.precision;
-        if (precision >= 3)
+        if (precision >= UIDateTimePrecision.DAYS)
         {
             AddTime(ts.Days);
             _builder.Append(":");
         }
-        if (precision >= 2)
+        if (precision >= UIDateTimePrecision.HOURS)
         {
             AddTime(ts.Hours);
             _builder.Append(":");
         }
-        if (precision >= 1)
+        if (precision >= UIDateTimePrecision.MINUTES)
         {
             AddTime(ts.Minutes);
             _builder.Append(":");

@@ -141,7 +141,7 @@ public class UILevelButton : MonoBehaviour, IPointerClickHandler
 
 	protected void OnUnlockLevel()
 	{
-		_button.image.color = new Color(1, 1, 1, 1);
+		_button.image.color = Color.white;
 		var trans = transform;
 		var position = trans.localPosition;
 		// Starts 2000 units above and eases down to its place over 0.3 s.

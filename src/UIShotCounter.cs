@@ -24,7 +24,7 @@ public class UIShotCounter : MonoBehaviour
 
 		for(int i = 0; i < shots; i++)
 		{
-			Transform bullet = Instantiate(bulletPrefab) as Transform;
+			Transform bullet = Instantiate(bulletPrefab);
 			bullet.SetParent(thisTransform, false);
 			// Bullets sit spacing apart along local x starting at 0.
 			bullet.localPosition = new Vector3(i * spacing, 0f, 0f);

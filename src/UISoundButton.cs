@@ -28,6 +28,6 @@ public class UISoundButton : UnityEngine.MonoBehaviour
 	{
 		buttonText.text = Language.Get("SOUND") + " : " +  (s? Language.Get("ON"):Language.Get("OFF"));
 		// Muting sets global listener volume to 0 instead of stopping sources.
-		UnityEngine.AudioListener.volume = (float)(s?1:0);
+		UnityEngine.AudioListener.volume = s?1:0;
 	}
 }

@@ -28,7 +28,7 @@ public class ZombieSpawner : MonoBehaviour {
 
 	public Zombie SpawnZombie(System.Action<Zombie, int> killCallback)
 	{
-		Zombie z = (Zombie)Instantiate (zombiePrefab);
+		Zombie z = Instantiate (zombiePrefab);
 
 		z.transform.position = transform.position;
 		z.Spawn(point);

@@ -41,7 +41,7 @@ namespace UnityEngine
 				}
 				else
 				{
-					ex = m.m12 < 0 ? (float)Math.PI / 2 : -(float)Math.PI / 2;
+					ex = m.m12 < 0 ? Mathf.PI / 2 : -Mathf.PI / 2;
 					ey = (float)Math.Atan2(-m.m20, m.m00);
 					ez = 0f;
 				}
