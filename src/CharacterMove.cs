@@ -333,9 +333,9 @@ public class CharacterMove {
 
     protected Vector3 UpdateFallPosition(float time)
     {
-        float length = GetFallLength(time);
+        float fallTime = GetFallLength(time);
 		// The drop is 0.5 * g * t^2, using the fall time accumulated along this move.
-		return new Vector3(0, 0.5f * Physics.gravity.y * length * length, 0);
+		return new Vector3(0, 0.5f * Physics.gravity.y * fallTime * fallTime, 0);
     }
 
     protected float GetFallLength(float time)
@@ -354,9 +354,9 @@ public class CharacterMove {
 		}
 		eTarget = time - target;
 		if (eTarget <= 0) return outLength;
-		float temp = Mathf.Min(eTarget, _loopLength);
-		outLength += _moveset.loop.FallLengthAtTime(temp);
-		eTarget -= temp;
+		float loopTime = Mathf.Min(eTarget, _loopLength);
+		outLength += _moveset.loop.FallLengthAtTime(loopTime);
+		eTarget -= loopTime;
 		if (eTarget <= 0) return outLength;
 		// Once the move reaches its exits, fall time is counted back from the move's total fall
 		// length, so the exits end on it.

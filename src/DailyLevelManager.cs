@@ -35,16 +35,16 @@ public static class DailyLevelManager {
 		dailyLevels = new LevelInfo[dailyLevelsCount];
 
 		// Becomes false when any stored slot is missing, which forces a new pick.
-		bool d = true;
+		bool allSlotsStored = true;
 
 		for( int i=0; i<dailyLevels.Length; i++ ) {
-			int j = _saveFile.GetInt( dailyLevelPrefixKey + i, -1 );
+			int levelId = _saveFile.GetInt( dailyLevelPrefixKey + i, -1 );
 
-			if( j >= 0 ) {
-				dailyLevels[i] = _TEMP_Progress.levelsDirectory.organizedLevels[j];
+			if( levelId >= 0 ) {
+				dailyLevels[i] = _TEMP_Progress.levelsDirectory.organizedLevels[levelId];
 			}
 			else {
-				d = false;
+				allSlotsStored = false;
 
 				break;
 			}
@@ -54,7 +54,7 @@ public static class DailyLevelManager {
 
 		// A missing change time loads as DateTime.MinValue, which is always in the past, so the
 		// first run always picks levels.
-		if( !d || changeTime < DateTime.Now ) {
+		if( !allSlotsStored || changeTime < DateTime.Now ) {
 			SelectDailyLevels();
 		}
 	}
@@ -74,30 +74,30 @@ public static class DailyLevelManager {
 			dailyLevels[i] = null;
 		}
 
-		LevelInfo[] l = _TEMP_Progress.levelsDirectory.singleLevels;
+		LevelInfo[] singleLevels = _TEMP_Progress.levelsDirectory.singleLevels;
 
-		if( l.Length == 0 ) {
+		if( singleLevels.Length == 0 ) {
 			return;
 		}
 
-		List<LevelInfo> levels = new List<LevelInfo>( l.Length );
+		List<LevelInfo> levels = new List<LevelInfo>( singleLevels.Length );
 
 		int levelIndex = 0;
 		int lastStars = 0;
 
 		// Fills the slots from the lowest star count up: all unused levels with 0 stars first,
 		// then 1, and so on, choosing randomly within each tier, until the slots or the levels run out.
-		while( levelIndex < dailyLevels.Length && levelIndex < l.Length ) {
-			for( int i=0; i<l.Length; i++ ) {
-				if( System.Array.IndexOf<LevelInfo>(dailyLevels,l[i]) >= 0 ) {
+		while( levelIndex < dailyLevels.Length && levelIndex < singleLevels.Length ) {
+			for( int i=0; i<singleLevels.Length; i++ ) {
+				if( System.Array.IndexOf<LevelInfo>(dailyLevels,singleLevels[i]) >= 0 ) {
 					continue;
 				}
 
-				if( l[i].stars != lastStars ) {
+				if( singleLevels[i].stars != lastStars ) {
 					continue;
 				}
 			
-				levels.Add( l[i] );
+				levels.Add( singleLevels[i] );
 			}
 
 			while( levelIndex < dailyLevels.Length && levels.Count > 0 ) {
@@ -118,9 +118,9 @@ public static class DailyLevelManager {
 			_saveFile.SetInt( dailyLevelPrefixKey + i, dailyLevels[i] != null ? dailyLevels[i].levelId : -1 );
 		}
 
-		DateTime d = DateTime.Now;
+		DateTime now = DateTime.Now;
 		// Next local midnight.
-		changeTime = new DateTime( d.Year, d.Month, d.Day ).AddDays( 1 );
+		changeTime = new DateTime( now.Year, now.Month, now.Day ).AddDays( 1 );
 
 		_saveFile.SetDateTime( changeTimekey, changeTime );
 		_saveFile.Save();

@@ -117,37 +117,35 @@ public class FenceDecoration : Decoration
         List<GridArea> areas = new List<GridArea>(30);
         for(int y = 0; y < g.height; y++)
         {
-            int startSequence = -1;
+            int runCounter = -1;
             for(int x = 0; x < g.width; x++)
             {
                 if(hasFence[x][y])
                 {
                     // The counter begins at -1, so it holds the run length minus one and reaches
                     // 14 at 15 cells.
-                    startSequence++;
+                    runCounter++;
                 }
                 else
                 {
-                    if(startSequence < 14)
+                    if(runCounter < 14)
                     {
-                        startSequence = -1;
+                        runCounter = -1;
                     }
                     else
                     {
                         // The area width is the counter, so it is one less than the run length.
-                        GridArea a = new GridArea(new GridPoint(x - startSequence, y), startSequence, 1);
-                        areas.Add(a);
-                        startSequence = -1;
+                        areas.Add(new GridArea(new GridPoint(x - runCounter, y), runCounter, 1));
+                        runCounter = -1;
                     }
                 }
             }
 
-            if(startSequence >= 14)
+            if(runCounter >= 14)
             {
                 // A run that reaches the right edge is closed here, since no empty cell came after
                 // it.
-                GridArea last = new GridArea(new GridPoint(g.width - startSequence - 1, y), startSequence, 1);
-                areas.Add(last);
+                areas.Add(new GridArea(new GridPoint(g.width - runCounter - 1, y), runCounter, 1));
             }
         }
         

@@ -83,7 +83,7 @@ public class FiringPoint {
 			dir = ray.direction;
 
 			int count = 0;
-			int index = GridUtils.IndexAtPosition (width, height, pos, false, scale);
+			int cellIndex = GridUtils.IndexAtPosition (width, height, pos, false, scale);
 
 			// Walks the ray from cell border to cell border up to the hit, capped at 100 steps per
 			// segment.
@@ -110,12 +110,12 @@ public class FiringPoint {
 				if (newIndex < 0)
 					break;
 
-				if(newIndex != index) {
-					index = newIndex;
+				if(newIndex != cellIndex) {
+					cellIndex = newIndex;
 					// A cell reached after j bounces scores 1/(j+1), keeping the best: direct
 					// reach 1, after one bounce 0.5.
-					leastBounceWeights [index] = Mathf.Max (1.0f / (j + 1), leastBounceWeights [index]);
-					mostShotsWeights [index]++;
+					leastBounceWeights [cellIndex] = Mathf.Max (1.0f / (j + 1), leastBounceWeights [cellIndex]);
+					mostShotsWeights [cellIndex]++;
 				}
 			}
 

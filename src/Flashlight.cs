@@ -149,12 +149,12 @@ public class Flashlight : MonoBehaviour
 		Vector3 e = d + (d - localTorch).normalized * 1000;
 	
 		// Maps box space to light space, since the mesh vertices are local to the light.
-		Matrix4x4 localToWorld = _transform.worldToLocalMatrix * t.localToWorldMatrix;
+		Matrix4x4 boxToLight = _transform.worldToLocalMatrix * t.localToWorldMatrix;
         int offset = index * 4;
-		_shadowVerts[offset + 0] = localToWorld.MultiplyPoint(a);
-		_shadowVerts[offset + 1] = localToWorld.MultiplyPoint(b);
-		_shadowVerts[offset + 2] = localToWorld.MultiplyPoint(d);
-		_shadowVerts[offset + 3] = localToWorld.MultiplyPoint(e);
+		_shadowVerts[offset + 0] = boxToLight.MultiplyPoint(a);
+		_shadowVerts[offset + 1] = boxToLight.MultiplyPoint(b);
+		_shadowVerts[offset + 2] = boxToLight.MultiplyPoint(d);
+		_shadowVerts[offset + 3] = boxToLight.MultiplyPoint(e);
 				
 		_shadowVerts[offset + 0].z = 0;
 		_shadowVerts[offset + 1].z = 0;

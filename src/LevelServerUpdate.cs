@@ -14,19 +14,19 @@ public class LevelServerUpdate
 
 	protected static IEnumerator DoLoadFile(Action<byte[]> success, Action fail)
 	{
-		var server = new WWW(serverURL);
+		var download = new WWW(serverURL);
 
-		yield return server;
+		yield return download;
 
-		if(!String.IsNullOrEmpty(server.error))
+		if(!String.IsNullOrEmpty(download.error))
 		{
-			Debug.LogWarning("Failed to download level file: " + server.error);
+			Debug.LogWarning("Failed to download level file: " + download.error);
 			if(fail != null)
 				fail();
 			yield break;
 		}
 
 		if(success != null)
-			success(server.bytes);
+			success(download.bytes);
 	}
 }

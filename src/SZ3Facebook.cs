@@ -623,7 +623,7 @@ public class SZ3Facebook
 		}
 
 		HashSet<string> friendsWithRequest = new HashSet<string>();
-		HashSet<string> otherRequestType = new HashSet<string>();
+		HashSet<string> friendsWithLifeRequest = new HashSet<string>();
 
 		for (int i = 0; i < facebookRequests.Count;)
 		{
@@ -642,7 +642,7 @@ public class SZ3Facebook
 			}
 			else if (facebookRequests[i].requestType == SZ3RequestType.LIFE_REQUEST)
 			{
-				if (otherRequestType.Contains(facebookRequests[i].senderId))
+				if (friendsWithLifeRequest.Contains(facebookRequests[i].senderId))
 				{
 					GRFacebook.API(facebookRequests[i].id, Facebook.Unity.HttpMethod.DELETE, null, null);
 					facebookRequests.RemoveAt(i);
@@ -650,7 +650,7 @@ public class SZ3Facebook
 				}
 				else
 				{
-					otherRequestType.Add(facebookRequests[i].senderId);
+					friendsWithLifeRequest.Add(facebookRequests[i].senderId);
 				}
 			}
 
@@ -687,10 +687,10 @@ public class SZ3Facebook
 
 				if (request.requestType == SZ3RequestType.LIFE_REQUEST)
 				{
-					remove = otherRequestType.Contains(request.senderId);
+					remove = friendsWithLifeRequest.Contains(request.senderId);
 					if (!remove)
 					{
-						otherRequestType.Add(request.senderId);
+						friendsWithLifeRequest.Add(request.senderId);
 					}
 				}
 

@@ -110,9 +110,10 @@ public class ZombieSpawnSettings : SpawnSettings
 	}
 
 	/// <summary>
-	/// A negative s means each section fills every selected spawn instead of aiming for a total.
+	/// A negative totalSpawns means each section fills every selected spawn instead of aiming for a
+	/// total.
 	/// </summary>
-	public void BeginLoad(int s, SpawnMarker marker)
+	public void BeginLoad(int totalSpawns, SpawnMarker marker)
 	{
 		base.BeginLoad();
 
@@ -121,13 +122,13 @@ public class ZombieSpawnSettings : SpawnSettings
 			spawns.CreateMarkers(marker);
 		}
 
-		_currentSpawnCount = s;
+		_currentSpawnCount = totalSpawns;
 		_currentWeights = weights;
 	}
 
-	public void CreateCollectionSpawner(ZombieGoal[] g)
+	public void CreateCollectionSpawner(ZombieGoal[] goals)
 	{
-		_collectionSpawner = collection.GetSpawner(g);
+		_collectionSpawner = collection.GetSpawner(goals);
 	}
 
 	/// <summary>
@@ -141,7 +142,7 @@ public class ZombieSpawnSettings : SpawnSettings
 		int segs;
 		int spawnLeft;
 		int availableSpawns;
-		int spawnCount;
+		int sectionSpawnCount;
 
 		if (!spawnsRepeat)
 		{
@@ -152,12 +153,12 @@ public class ZombieSpawnSettings : SpawnSettings
 			availableSpawns = _selectedSpawns.Count;
 
 			if (_currentSpawnCount < 0) {
-				spawnCount = availableSpawns;
+				sectionSpawnCount = availableSpawns;
 			}else{
-				int totalZombieSpawns = _currentSpawnCount + (Mathf.RoundToInt (reclaimed * _currentWeights.reclaimed));
+				int targetSpawns = _currentSpawnCount + (Mathf.RoundToInt (reclaimed * _currentWeights.reclaimed));
 				// Spreads the remaining total evenly over the segments left, e.g. (20 - 8) / 4 = 3
 				// this section; reclaimed adds to the target through the reclaimed weight.
-				spawnCount = Mathf.RoundToInt((float)(totalZombieSpawns - _spawnedItems)/(float)spawnLeft);
+				sectionSpawnCount = Mathf.RoundToInt((float)(targetSpawns - _spawnedItems)/(float)spawnLeft);
 			}
 		}else{
 			SelectAllSpawns(_spawnSegment, k0, k1, k2);
@@ -173,7 +174,7 @@ public class ZombieSpawnSettings : SpawnSettings
 					availableSpawns += 1;
 				}
 			}
-			spawnCount = availableSpawns;
+			sectionSpawnCount = availableSpawns;
 		}
 
 		// Clamped so the segment index never passes the last allowed segment.
@@ -188,19 +189,19 @@ public class ZombieSpawnSettings : SpawnSettings
 		float weight = _currentWeights.difficultyWeight.GetWeight(goals, goalDistance);
 		float needed = _currentWeights.difficultyBias.GetWeight(goals, goalDistance);
 
-		for (int i=0; i < spawnCount; ++i) {
-			int a;
+		for (int i=0; i < sectionSpawnCount; ++i) {
+			int skip;
 			// With probability weight, the pick is biased toward a fixed position set by needed;
 			// otherwise it is uniform over free spawns.
 			if (Random.Range(0.0f, 1.0f) < weight) {
-				a = Mathf.FloorToInt((needed - 0.01f) * availableSpawns);
+				skip = Mathf.FloorToInt((needed - 0.01f) * availableSpawns);
 			}else{
-				a = Random.Range(0, availableSpawns);
+				skip = Random.Range(0, availableSpawns);
 			}
 			int index = -1;
 			float neededWeight = 0;
 			SpawnMarker marker = null;
-			// Walks past used or occupied spawns and counts down a to pick the a-th free one.
+			// Walks past used or occupied spawns and past skip free ones to pick the next free one.
 			for (int j=0; j < _selectedSpawns.Count; ++j) {
 				if (_selectedSpawns[j].used) {
 					continue;
@@ -212,8 +213,8 @@ public class ZombieSpawnSettings : SpawnSettings
 					continue;
 				}
 				
-				if (a > 0) {
-					a -= 1;
+				if (skip > 0) {
+					skip -= 1;
 					continue;
 				}else
 				{
