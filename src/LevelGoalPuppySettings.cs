@@ -48,21 +48,21 @@ public class LevelGoalPuppySettings : LevelGoalSettings {
     // randomized. The worst case result of this (if you run it 14
     // bajillion times or something) is that all the quads go in one
     // segment.
-    int inc = g.spawnCount;
-    LevelGoalItem[] items = new LevelGoalItem[inc];
+    int itemsLeft = g.spawnCount;
+    LevelGoalItem[] items = new LevelGoalItem[itemsLeft];
 
     for (int i = 0; i < segments.Count; i++) {
-      if (inc <= 0) {
+      if (itemsLeft <= 0) {
         break;
       }
 
       int rem = segments.Count - i;
-      if (Random.Range(0, rem - inc + 1) != 0) {
+      if (Random.Range(0, rem - itemsLeft + 1) != 0) {
         continue;
       }
 
-      items[g.spawnCount - inc] = SpawnItem(m, segments[i]);
-      inc--;
+      items[g.spawnCount - itemsLeft] = SpawnItem(m, segments[i]);
+      itemsLeft--;
     }
 
     return items;

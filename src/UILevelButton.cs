@@ -14,10 +14,10 @@ public class UILevelButton : MonoBehaviour, IPointerClickHandler
 	public Transform spiralPrefab;
 	public UILevelButtonUnlock unlockPrefab;
 
-	public void Initialize(Menu m, int l)
+	public void Initialize(Menu manager, int level)
 	{
-		_manager = m;
-		_level = l;
+		_manager = manager;
+		_level = level;
 		_button = GetComponent<Button>();
 		_defaultSprite = _button.image.sprite;
 		text.text = (_level + 1).ToString();

@@ -41,7 +41,7 @@ public class UILevelInfo : TweenVisible
 		_backgroundImageMaterial.SetMatrix("_VertexTransform", mat.inverse);
 	}
 
-	public void Show(LevelInfo l, IGoal[] goals, Action onPlayClicked, Action onCloseClicked, bool dimBackground = false)
+	public void Show(LevelInfo level, IGoal[] goals, Action onPlayClicked, Action onCloseClicked, bool dimBackground = false)
 	{
 		// Extra goal slots are hidden; goals beyond the slot count are not shown.
 		for (var i = 0; i < goalImages.Length; i++)
@@ -54,7 +54,7 @@ public class UILevelInfo : TweenVisible
 			goalImages[i].gameObject.SetActive(true);
 			goalImages[i].sprite = goals[i].largeSprite;
 		}
-		_level = l;
+		_level = level;
 		// Level index is zero-based; index 4 shows as "DAY 5".
 		levelNameDisplay.text = Language.Get("DAY") + " " + (_level.index + 1);
 		_playCallback = onPlayClicked;
@@ -64,9 +64,9 @@ public class UILevelInfo : TweenVisible
 		{
 			backgroundDim.Show();
 		}
-		_backgroundImageMaterial.SetTexture("_BackgroundTex", l.backgroundTexture);
-		_backgroundImageMaterial.SetTexture("_ParallaxTex", l.parallaxTexture);
-		weaponImage.sprite = l.weaponSprite;
+		_backgroundImageMaterial.SetTexture("_BackgroundTex", level.backgroundTexture);
+		_backgroundImageMaterial.SetTexture("_ParallaxTex", level.parallaxTexture);
+		weaponImage.sprite = level.weaponSprite;
 		RefreshButtons();
 		Show();
 	}
@@ -83,11 +83,11 @@ public class UILevelInfo : TweenVisible
 		LevelConfig.levelId = _level.levelId;
 		// The callback is cleared before it runs so repeated clicks start the level at most once
 		// per Show.
-		var p = _playCallback;
+		var playCallback = _playCallback;
 		_playCallback = null;
-		if (p != null)
+		if (playCallback != null)
 		{
-			p();
+			playCallback();
 		}
 	}
 
@@ -123,11 +123,11 @@ public class UILevelInfo : TweenVisible
 	{
 		scoreList.ClearLevel();
 		// Cleared before running so the close callback fires at most once.
-		var c = _closeCallback;
+		var closeCallback = _closeCallback;
 		_closeCallback = null;
-		if (c != null)
+		if (closeCallback != null)
 		{
-			c();
+			closeCallback();
 		}
 	}
 
