@@ -208,8 +208,7 @@ public class BulletPathDrawerForce : BulletPathDrawer
                 _bullet.zombieNodes[j].PathIntersect(_manager, hit);
             }
 
-            float dist = hit.distance + 0.1f;
-            t -= dist;
+            t -= hit.distance + 0.1f;
             // Moves the origin 0.1 past the hit so the same collider is not hit again.
             r.origin = hit.point + r.direction * 0.1f;
         }

@@ -236,11 +236,8 @@ public class CharacterMove {
 		}
 		_loopLength = targetFallLength - introsExitsFall;
 		length = _introsLength + _exitsLength + _loopLength;
-		float start = startingFallLength + introsFall;
 		_introsPosition = Vector3.zero;
-		start += _loopLength;
 		_loopPosition = Vector3.zero;
-		start += _exitsLength;
 		_exitsPosition = Vector3.zero;
 	}
 

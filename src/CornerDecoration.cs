@@ -24,7 +24,6 @@ public class CornerDecoration : Decoration
 
         float minWidth = float.MaxValue;
         float minHeight = float.MaxValue;
-        float maxWidth = 0f;
         for(int i = 0; i < items.Length; i++)
         {
             float width = items[i].rect.width / items[i].pixelsPerUnit;
@@ -32,7 +31,6 @@ public class CornerDecoration : Decoration
 
             minWidth = Mathf.Min(width, minWidth);
             minHeight = Mathf.Min(height, minHeight);
-            maxWidth = Mathf.Max(width, maxWidth);
         }
 
         // The smallest sprite size, rounded down to whole cells, sets how much clear space a

@@ -5,10 +5,10 @@ public class DestructibleBox : MonoBehaviour {
 	public bool powerup;
 
 	/// <summary>
-	/// Powerup boxes break only when p is true; other boxes break on any hit.
+	/// Powerup boxes break only when byExplosive is true; other boxes break on any hit.
 	/// </summary>
-	public void Hit( bool p ) {
-		if( powerup && !p ) {
+	public void Hit( bool byExplosive ) {
+		if( powerup && !byExplosive ) {
 			return;
 		}
 		

@@ -48,9 +48,7 @@ public class UIRequestLives : TweenVisible
 
 	public void RequestLives()
 	{
-		List<SZ3FacebookUser> selectedUsers = friendsList.GetSelectedUsers();
-
-		SZ3Facebook.RequestLives(selectedUsers);
+		SZ3Facebook.RequestLives(friendsList.GetSelectedUsers());
 
 		// The panel closes right after the request is handed off.
 		Hide();

@@ -10,9 +10,7 @@ public class UISoundButton : UnityEngine.MonoBehaviour
 	
 	private void Start()
 	{
-		var soundon  = UnityEngine.PlayerPrefs.GetInt(soundKey, 1) == 1;
-	
-		SetSound(soundon);
+		SetSound(UnityEngine.PlayerPrefs.GetInt(soundKey, 1) == 1);
 	}
 	
 	public void Click()
@@ -24,10 +22,10 @@ public class UISoundButton : UnityEngine.MonoBehaviour
 		SetSound(soundon);
 	}
 	
-	protected void SetSound(bool s)
+	protected void SetSound(bool soundOn)
 	{
-		buttonText.text = Language.Get("SOUND") + " : " +  (s? Language.Get("ON"):Language.Get("OFF"));
+		buttonText.text = Language.Get("SOUND") + " : " +  (soundOn? Language.Get("ON"):Language.Get("OFF"));
 		// Muting sets global listener volume to 0 instead of stopping sources.
-		UnityEngine.AudioListener.volume = s?1:0;
+		UnityEngine.AudioListener.volume = soundOn?1:0;
 	}
 }
