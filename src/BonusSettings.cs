@@ -22,18 +22,18 @@ public class BonusSettings : ScriptableObject
 
     public static BonusSettings[] LoadSettingsList()
     {
-        BonusSettings[] l = Resources.LoadAll<BonusSettings>(bonusDirectory);
-        BonusSettings[] sl = new BonusSettings[l.Length + 1];
+        BonusSettings[] loaded = Resources.LoadAll<BonusSettings>(bonusDirectory);
+        BonusSettings[] retval = new BonusSettings[loaded.Length + 1];
 
         // Slot 0 is left null so the list can stand for "no bonus"; the loaded assets move up by
         // one.
-        sl[0] = null;
-        for(int i = 1; i < sl.Length; i++)
+        retval[0] = null;
+        for(int i = 1; i < retval.Length; i++)
         {
-            sl[i] = l[i - 1];
+            retval[i] = loaded[i - 1];
         }
 
-        return sl;
+        return retval;
     }
 
     /// <summary>
